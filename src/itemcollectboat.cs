@@ -1,0 +1,174 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemCollectBoat : MonoBehaviour
+{
+	public GameObject MainShip;
+	public GameObject Target;
+	public float distance;
+	public GameObject BoatVisual;
+	public int speed;
+	
+	public ItemCollectBoat()
+	{
+	}
+	
+	
+
+	// Use this for initialization
+	public virtual void Start ()
+	{
+		// Without a target at start the boat begins disabled.
+		if (Target == null)
+		{
+			NodeSystem.ColleactorBoatEnabled = false;
+		}
+		else
+		{
+		}
+	}
+	
+	// Update is called once per frame
+	public virtual void Update ()
+	{
+		bool xxxtrue = true;
+		float xxxhere = 0.4f;
+		if (Target != null)
+		{
+			distance = Vector3.Distance(base.transform.position, Target.transform.position);
+		}
+		else
+		{
+		}
+		float distanceShip;
+		// Distance to the main ship drives return, docking and the 600-unit leash below.
+		distanceShip = Vector3.Distance(base.transform.position, MainShip.transform.position);
+		if (NodeSystem.ColleactorBoatEnabled == xxxtrue)
+		{
+			if (NodeSystem.ItemToCollect != null)
+			{
+				Target = NodeSystem.ItemToCollect;
+			}
+			else
+			{
+				if (NodeSystem.ColleactorBoatEnabled == xxxtrue)
+				{
+					if (NodeSystem.ItemToCollect == null)
+					{
+						// With nothing left to collect the boat heads back to the main ship.
+						Target = MainShip;
+					}
+				}
+			}
+		}
+		else
+		{
+		}
+		if (NodeSystem.ItemToCollect == null)
+		{
+			// Docks once within 8 units of the ship and clears its target.
+			if (distanceShip < 8)
+			{
+				NodeSystem.ColleactorBoatEnabled = false;
+				Target = null;
+			}
+		}
+		if (distanceShip > 600)
+		{
+			NodeSystem.ColleactorBoatEnabled = false;
+		}
+		if (NodeSystem.ColleactorBoatEnabled)
+		{
+			BoatVisual.SetActive(true);
+			if (audio.isPlaying == false)
+			{
+				audio.Play();
+			}
+			else
+			{
+			}
+			if (NodeSystem.ItemToCollect != null)
+			{
+				// The collider is on only within 3 units of an item, so pickup happens only on
+				// arrival.
+				if (distance < 3)
+				{
+					collider.enabled = true;
+				}
+				else
+				{
+					collider.enabled = false;
+				}
+			}
+			else
+			{
+				collider.enabled = false;
+			}
+			int i;
+			if (Target != null)
+			{
+				Vector3 t;
+				float tempFloatX;
+				tempFloatX = Target.transform.position.x;
+				float tempFloatY;
+				tempFloatY = 0;
+				float tempFloatZ;
+				tempFloatZ = Target.transform.position.z;
+				// Aims at the target projected onto sea level, so the boat stays on the surface.
+				t = new Vector3(tempFloatX, tempFloatY, tempFloatZ);
+				Quaternion s;
+				s = Quaternion.LookRotation(t - base.transform.position);
+				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, s, Time.deltaTime * 2);
+			}
+			else
+			{
+			}
+			if (Target == MainShip)
+			{
+				if (MainShip.transform.position.y < - 7)
+				{
+					// The cast truncates 0.4 to 0, so the boat stops while the main ship is deeper
+					// than -7.
+					speed = (int)xxxhere;
+				}
+				else
+				{
+					speed = 8;
+				}
+			}
+			else
+			{
+				speed = 8;
+			}
+			base.transform.Translate(Vector3.forward * Time.deltaTime * speed);
+			i = 0;
+			Vector3 temp_Transform1;
+			temp_Transform1 = base.transform.position;
+			float temp_float1;
+			temp_Transform1.y = temp_float1 = i;
+			Vector3 temp_Transform2;
+			base.transform.position = temp_Transform2 = temp_Transform1;
+		}
+		else
+		{
+			BoatVisual.SetActive(false);
+			if (audio.isPlaying)
+			{
+				audio.Stop();
+			}
+			else
+			{
+			}
+			// While idle the boat is parked 13 units behind the ship on the z axis.
+			transform.position = MainShip.transform.position + new Vector3((float)0, (float)0, (float) - 13);
+			collider.enabled = false;
+			NodeSystem.ColleactorBoatEnabled = false;
+		}
+	}
+	
+	
+	
+	public virtual void Main()
+	{
+	}
+}
