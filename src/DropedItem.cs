@@ -164,6 +164,7 @@ public class DropedItem : UnityEngine.MonoBehaviour
         NodeSystem.TotalMoneyEarned += moneyValue;
         ShipController.moneyEarned = true;
         NodeSystem.DropItemCollectedInSession++;
+        UnityEngine.PlayerPrefs.SetInt("drop_item_colleted", UnityEngine.PlayerPrefs.GetInt("drop_item_colleted") + 1);
         // Supplies come only at difficulty 5 or lower; higher difficulties give cash only.
         if (NodeSystem.game_difficulty <= 5) {
             // Int Range(0, 2) gives 0 or 1 torpedo.

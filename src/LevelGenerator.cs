@@ -311,7 +311,7 @@ public class LevelGenerator : MonoBehaviour {
 
 		// At low quality the uboat list is refreshed each pass so destroyed ones drop out; at high
 		// quality the list from Start is reused.
-		if (NodeSystem.HighGraphicQuality == false) enemy_uboat = GameObject.FindGameObjectsWithTag("uboat");
+		if (NodeSystem.HighGraphicQuality == 0) enemy_uboat = GameObject.FindGameObjectsWithTag("uboat");
 
 		for (i = 0; i < enemy_uboat.Length-1; i++) {
 
