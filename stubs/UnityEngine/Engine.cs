@@ -18,7 +18,7 @@ namespace UnityEngine
         /// <summary>Builds a scene by name with the real scripts; set by the host.</summary>
         public static Action<string> SceneBuilder;
         public static string LoadedLevel { get; private set; }
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested;
         public static IReadOnlyList<GameObject> Objects => scene;
 
         public static void Seed(int seed) => Random.random = new System.Random(seed);
@@ -29,6 +29,15 @@ namespace UnityEngine
             var go = new GameObject(name, false);
             go.transform.parent = parent;
             return go;
+        }
+
+        /// <summary>Exceptions the scripts threw; as in Unity, each is logged and the frame goes on.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        internal static void Log(Exception e, string where)
+        {
+            Errors.Add(e);
+            Console.Error.WriteLine($"{where}: {e}");
         }
 
         internal static void Join(GameObject go) { go.inScene = true; scene.Add(go); }

@@ -148,8 +148,12 @@ namespace UnityEngine
             var m = FindMessage(GetType(), message);
             if (m == null || !this) return;
             var parameters = m.GetParameters().Length == 0 ? null : args;
-            var result = m.Invoke(this, parameters);
-            if (result is IEnumerator routine && this is MonoBehaviour mb) mb.StartCoroutine(routine);
+            try
+            {
+                var result = m.Invoke(this, parameters);
+                if (result is IEnumerator routine && this is MonoBehaviour mb) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) { Engine.Log(e.InnerException, GetType().Name + "." + message); }
         }
 
         // Copies the serialized fields as Unity does; references into the original's hierarchy point
@@ -220,7 +224,9 @@ namespace UnityEngine
 
         internal void Step()
         {
-            if (!routine.MoveNext()) { done = true; return; }
+            try { done = !routine.MoveNext(); }
+            catch (Exception e) { Engine.Log(e, owner.GetType().Name + " coroutine"); done = true; }
+            if (done) return;
             waiting = routine.Current;
             waitUntil = waiting is WaitForSeconds w ? Time.time + w.seconds : Time.time + Time.deltaTime / 2;
         }
