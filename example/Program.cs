@@ -10,6 +10,7 @@ public static class Host
     public static void Start(string dataFolder = null, int seed = 1)
     {
         if (dataFolder != null) Application.persistentDataPath = dataFolder;
+        Engine.QuitRequested = false;
         Time.deltaTime = 0.02f;
         Screen.width = 1280;
         Screen.height = 720;

@@ -49,7 +49,7 @@ namespace UnityEngine
         public static void LoadLevel(string name)
         {
             foreach (var go in scene) go.destroyed = true;
-            scene.Clear(); coroutines.Clear(); touching.Clear();
+            scene.Clear(); coroutines.Clear(); touching.Clear(); pendingDestroy.Clear();
             Time.timeSinceLevelLoad = 0;
             LoadedLevel = name;
             building = true;

@@ -45,7 +45,7 @@ namespace UnityEngine
             return (Object[])array;
         }
 
-        public override string ToString() => name;
+        public override string ToString() => this is Component c ? $"{c.gameObject.name} ({GetType().Name})" : name;
     }
 
     public class GameObject : Object
