@@ -68,9 +68,9 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
-            Collisions();
             foreach (var b in Live().Where(b => !b.started).ToList())
                 if (Alive(b)) { b.started = true; b.Message("Start"); }
+            Collisions();
             foreach (var b in Live().ToList())
                 if (Alive(b) && b.started) b.Message("Update");
             foreach (var co in coroutines.ToList())

@@ -1,0 +1,96 @@
+// The player's ship (ShipController) in the "Submarine" scene with the real NodeSystem.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShipControllerTests : GameTest
+{
+    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
+
+    [Fact]
+    public void StoresAreFilledAtStartAndNoHealthEndsTheGameOnceStoringTheDeath()
+    {
+        Submarine();
+        Run(1);
+        Assert.Equal((int)NodeSystem.Ship_Health, ShipController.ShipHealth);
+        Assert.Equal(NodeSystem.Ship_OilTank, ShipController.DieselStatus);
+        Assert.Equal(NodeSystem.Ship_BatteryCapacity, ShipController.BatteryStatus);
+        Assert.False(ShipController.IsGameOver);
+
+        Ship.transform.position = new Vector3(900, 0, 0);
+        Run(3100);
+        ShipController.ShipHealth = 0;
+        Run(2);
+        Assert.True(ShipController.IsGameOver);
+        Assert.Equal(1, PlayerPrefs.GetInt("user_died"));
+        Assert.Equal(1, PlayerPrefs.GetInt("user_died_time"));
+        Assert.Equal(3, PlayerPrefs.GetInt("user_died_zone"));
+        ShipController.ShipHealth = -50;
+        Run(2);
+        Assert.Equal(1, PlayerPrefs.GetInt("user_died"));
+    }
+
+    [Fact]
+    public void ZoneAndUnderwaterFollowTheShip()
+    {
+        Submarine();
+        Ship.transform.position = new Vector3(1200, -3, 0);
+        Run(1);
+        Assert.Equal(4, NodeSystem.ActualZone);
+        Assert.True(NodeSystem.Underwater);
+        Ship.transform.position = new Vector3(0, -1, 100);
+        Run(1);
+        Assert.Equal(0, NodeSystem.ActualZone);
+        Assert.False(NodeSystem.Underwater);
+    }
+
+    [Fact]
+    public void ClickedDepthIsReachedThenTheFlagClears()
+    {
+        Submarine();
+        Run(1);
+        ShipController.target_depth = -12;
+        ShipController.depht_controll_bybutton = true;
+        Run(300);
+        Assert.InRange(Ship.transform.position.y, -12.1f, -11.9f);
+        Assert.False(ShipController.depht_controll_bybutton);
+    }
+
+    [Fact]
+    public void RocketFromJetLaunchesOneMissileAtTheLockedTarget()
+    {
+        Submarine();
+        Run(1);
+        var target = new GameObject("aircraft");
+        NodeSystem.Tech_MissleTarget = target;
+        ShipController.RocketFireFromJet = true;
+        Run(1);
+        var missiles = UnityEngine.Object.FindObjectsOfType(typeof(TMMissle)).Cast<TMMissle>().ToList();
+        Assert.Single(missiles);
+        Assert.Same(target, missiles[0].TargetObject);
+        Assert.False(ShipController.RocketFireFromJet);
+    }
+
+    [Fact]
+    public void TorpedoTargetIsHandedToTheShip()
+    {
+        Submarine();
+        var target = new GameObject("sub");
+        NodeSystem.TorpedoTarget = target;
+        Run(1);
+        Assert.Same(target, ShipController.TargetGameObject);
+    }
+
+    [Fact]
+    public void CollectedDropItemIsStoredForTheStatistics()
+    {
+        Submarine();
+        Run(1);
+        Find<health>().DropItem(1, 10);
+        Run(1);
+        Find<DropedItem>().GiveGoodies();
+        Assert.Equal(1, PlayerPrefs.GetInt("drop_item_colleted"));
+        Find<NodeSystem>().SendGameStatisticToServer();
+        Assert.Equal("1", ServerCommunication.Message.Split('_')[9]);
+    }
+}
