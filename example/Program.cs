@@ -2,6 +2,7 @@
 // run N, click X Y, key NAME, gui, find TAG, move NAME X Y Z, prefs, quit.
 using System;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 
 public static class Host
@@ -42,7 +43,9 @@ public static class Host
                 if (go == null) return "no object " + w[1];
                 go.transform.position = new Vector3(float.Parse(w[2]), float.Parse(w[3]), float.Parse(w[4]));
                 return "";
-            case "prefs": return string.Join("\n", PlayerPrefs.All.OrderBy(p => p.Key).Select(p => $"{p.Key} = {p.Value}"));
+            case "prefs":
+                return string.Join("\n", PlayerPrefs.All.OrderBy(p => p.Key)
+                    .Select(p => $"{p.Key} = {(p.Value.ValueKind == JsonValueKind.Object ? p.Value.EnumerateObject().First().Value : p.Value)}"));
             case "quit": Engine.QuitRequested = true; return "";
             default: return "commands: run N, click X Y, key NAME, gui, find TAG, move NAME X Y Z, prefs, quit";
         }
