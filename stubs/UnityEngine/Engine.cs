@@ -104,12 +104,12 @@ namespace UnityEngine
 
         static void Collisions()
         {
-            var colliders = scene.Where(g => g.activeInHierarchy).Select(g => g.collider).Where(c => c && c.enabled).ToList();
-            var moving = colliders.Where(c => c.rigidbody).ToList();
+            var colliders = scene.Where(g => g.activeInHierarchy).Select(g => g.collider).Where(c => c && c.enabled)
+                .Select(c => (c, bounds: c.bounds, moving: (bool)c.rigidbody)).ToList();
             var now = new HashSet<(Collider, Collider)>();
-            foreach (var a in moving)
+            foreach (var a in colliders.Where(c => c.moving))
                 foreach (var b in colliders)
-                    if (a != b && !(b.rigidbody && now.Contains((b, a))) && a.bounds.Intersects(b.bounds)) now.Add((a, b));
+                    if (a.c != b.c && !(b.moving && now.Contains((b.c, a.c))) && a.bounds.Intersects(b.bounds)) now.Add((a.c, b.c));
             foreach (var (a, b) in now.Except(touching).ToList())
             {
                 foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) m.Message("OnCollisionEnter", new Collision(b));
