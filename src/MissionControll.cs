@@ -150,7 +150,7 @@ public class MissionControll : MonoBehaviour {
 		
 		if(!wellcome)
 		{
-			if(updatetimre > 400)
+			if(updatetimre > 350)
 			{
 				wellcome = true;
 				
