@@ -47,6 +47,7 @@ public class LevelTests : GameTest
         Submarine(0, 0);
         Run(252);
         for (int i = 0; i < 4; i++) Click(640, 360);   // the tooltip pages
+        Run(100);                                       // past the welcome message
         NodeSystem.InfoBox = true;                      // as a script reports something
         NodeSystem.InfoBox_Header = "Container items:";
         Run(100);
