@@ -30,7 +30,7 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 		// missionDone is set.
 		if(missiontimer > 247) 
 		{
-			UnityEngine.Vector3 LastPos = default(UnityEngine.Vector3);
+			UnityEngine.Vector3 LastPos = transform.position;
 			missiontimer = 0;
 			// Assume done, then let any surviving ship clear the flag again.
 			missionDone = true;

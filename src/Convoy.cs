@@ -28,7 +28,7 @@ public class Convoy : UnityEngine.MonoBehaviour
 		// Checked once every 248 frames. Any surviving ship sets missionDone back to false.
 		if(missiontimer > 247) 
 		{
-			UnityEngine.Vector3 LastPos = default(UnityEngine.Vector3);
+			UnityEngine.Vector3 LastPos = transform.position;
 			missiontimer = 0;
 			missionDone = true;
 			for(int i = 0; i < this.Convoy_Ships.Length; i++) 

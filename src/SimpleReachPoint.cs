@@ -56,6 +56,7 @@ public class SimpleReachPoint : UnityEngine.MonoBehaviour
 		}
 		
 		MissionControll.MissionCompletted = true;
+		gameObject.tag = "Untagged";
 		UnityEngine.Object.Destroy((UnityEngine.Object)(this.gameObject));
 	}
 	public virtual void EnemyCloner()

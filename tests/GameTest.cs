@@ -17,8 +17,15 @@ public abstract class GameTest : IDisposable
         // The game's hosts answer through this proxy; nothing listens there unless a test starts the server.
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
         Engine.Errors.Clear();
+        // Statics outlive a level, as in Unity: flags another test may have left set.
+        (ShipController.depht_controll_bybutton, NodeSystem.TraderWindowIsOn, NodeSystem.Tech_TorpedoDamageBoost, NodeSystem.Tech_DropItemMagnet,
+            NodeSystem.Tech_ShieldActive, NodeSystem.Tech_TorpedoHack, NodeSystem.CarrierUnderAtack) = (false, false, false, false, false, false, false);
         Host.Start(data, 7);
     }
+
+    protected static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
+
+    protected static T[] All<T>() => UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 
     public virtual void Dispose()
     {

@@ -6,7 +6,6 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
     static bool Drawn(string texture) => GUI.Calls.Any(c => c.kind == "DrawTexture" && c.content == texture);
     static int Count<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Length;
 

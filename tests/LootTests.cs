@@ -8,12 +8,6 @@ using Object = UnityEngine.Object;
 
 public class LootTests : GameTest
 {
-    // Statics that other tests may leave set: a depth order would move the ship, the trader window
-    // hides the markers, the boost changes torpedo damage.
-    public LootTests() => (ShipController.depht_controll_bybutton, NodeSystem.TraderWindowIsOn, NodeSystem.Tech_TorpedoDamageBoost) = (false, false, false);
-
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
-    static T[] All<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
     static void RunWhile(Func<bool> going, int most) { for (int i = 0; i < most && going(); i++) Run(1); }
     static (int, int, float) Stores => (ShipController.TorpedoAmount, ShipController.AntiTorpedoAmount, ShipController.DieselStatus);
 

@@ -7,7 +7,6 @@ using Xunit;
 
 public class MapRadarTests : GameTest
 {
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
     static Rect[] Icons(string texture) => GUI.Calls.Where(c => c.kind == "DrawTexture" && c.content == texture).Select(c => c.rect).ToArray();
     static float Flat(GameObject a, GameObject b) =>
         Vector2.Distance(new Vector2(a.transform.position.x, a.transform.position.z), new Vector2(b.transform.position.x, b.transform.position.z));

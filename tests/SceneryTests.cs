@@ -6,7 +6,6 @@ using Xunit;
 
 public class SceneryTests : GameTest
 {
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
     static Vector3 Flat(Vector3 p, float y) => new Vector3(p.x, y, p.z);
     static void MoveShipBeside(Component c, float dz) => Ship.transform.position = Flat(c.transform.position + new Vector3(0, 0, dz), 0);
 

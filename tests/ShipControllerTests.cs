@@ -5,7 +5,6 @@ using Xunit;
 
 public class ShipControllerTests : GameTest
 {
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
 
     [Fact]
     public void StoresAreFilledAtStartAndNoHealthEndsTheGameOnceStoringTheDeath()

@@ -9,11 +9,6 @@ using Object = UnityEngine.Object;
 
 public class WeaponTests : GameTest
 {
-    // Statics that other tests may leave set: a depth order would move the ship, the trader window
-    // hides the markers, the boost changes torpedo damage.
-    public WeaponTests() => (ShipController.depht_controll_bybutton, NodeSystem.TraderWindowIsOn, NodeSystem.Tech_TorpedoDamageBoost) = (false, false, false);
-
-    static GameObject Ship => GameObject.FindGameObjectsWithTag("MainShip")[0];
     static GameObject Explosion => Find<ShipController>().Missle.GetComponent<TMMissle>().Explosion;
     static EnemyTorpedo EnemyTorpedo => Find<Enemy_Uboat>().Torpedo.GetComponent<EnemyTorpedo>();
     static int Explosions => Engine.Objects.Count(g => g.name == "Explosion(Clone)");
