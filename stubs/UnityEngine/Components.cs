@@ -54,8 +54,7 @@ namespace UnityEngine
         // Plain physics: a force moves the body at once by force / mass times the frame step.
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
         public void AddForce(Vector3 force) => transform.position += force / mass * Time.deltaTime;
-        public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
-        public void AddRelativeForce(float x, float y, float z) => AddRelativeForce(new Vector3(x, y, z));
+        public void AddRelativeForce(float x, float y, float z) => AddForce(transform.rotation * new Vector3(x, y, z));
     }
 
     public class Collision
@@ -63,14 +62,12 @@ namespace UnityEngine
         public readonly Collider collider;
         public Collision(Collider other) { collider = other; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public float distance;
         public Collider collider;
-        public Vector3 point;
     }
 
     public static class Physics
@@ -95,7 +92,7 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2)); far = Math.Min(far, Math.Max(t1, t2));
                     missed = near > far;
                 }
-                if (!missed && near > 0 && near < hit.distance) hit = new RaycastHit { distance = near, collider = c, point = origin + d * near };
+                if (!missed && near > 0 && near < hit.distance) hit = new RaycastHit { distance = near, collider = c };
             }
             return hit.collider != null;
         }
@@ -131,7 +128,6 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width, height;
-        public Texture() { }
         public Texture(string name, int width = 8, int height = 8) { this.name = name; this.width = width; this.height = height; }
     }
 

@@ -17,16 +17,14 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!a && !b);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static Object Instantiate(Object original) => Instantiate(original, Vector3.zero, Quaternion.identity, false);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, position, rotation, true);
-
-        static Object Instantiate(Object original, Vector3 position, Quaternion rotation, bool place)
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var copy = source.CloneTree(map, null);
             copy.name = source.name + "(Clone)";
-            if (place) { copy.transform.position = position; copy.transform.rotation = rotation; }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             foreach (var pair in map)
                 if (pair.Value is Component c && !(c is Transform)) c.CopyFieldsFrom((Component)pair.Key, map);
             foreach (var go in copy.Tree()) Engine.Join(go);
@@ -54,7 +52,6 @@ namespace UnityEngine
         internal bool activeSelf = true, inScene, awake;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         internal GameObject(string name, bool joinScene)
         {
@@ -156,14 +153,14 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Engine.Log(e.InnerException, GetType().Name + "." + message); }
         }
 
-        // Copies the serialized fields as Unity does; references into the original's hierarchy point
+        // Copies the serialized (public) fields as Unity does; references into the original's hierarchy point
         // at their counterparts in the copy.
         internal void CopyFieldsFrom(Component original, Dictionary<Object, Object> map)
         {
             for (var t = GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsNotSerialized || !f.IsPublic) continue;
                     var value = f.GetValue(original);
                     if (value is Object o && map.TryGetValue(o, out var mapped)) value = mapped;
                     else if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
@@ -178,9 +175,6 @@ namespace UnityEngine
                 }
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 
     public class Behaviour : Component
     {
