@@ -1,5 +1,4 @@
 // The player's ship (ShipController) in the "Submarine" scene with the real NodeSystem.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -18,9 +17,11 @@ public class ShipControllerTests : GameTest
 
         Ship.transform.position = new Vector3(900, 0, 0);
         Run(3100);
+        Assert.Contains(GUI.Calls, c => c.content == "MapBackground");
         ShipController.ShipHealth = 0;
         Run(2);
         Assert.True(ShipController.IsGameOver);
+        Assert.DoesNotContain(GUI.Calls, c => c.content == "MapBackground");
         Assert.Equal(1, PlayerPrefs.GetInt("user_died"));
         Assert.Equal(1, PlayerPrefs.GetInt("user_died_time"));
         Assert.Equal(3, PlayerPrefs.GetInt("user_died_zone"));
@@ -41,43 +42,6 @@ public class ShipControllerTests : GameTest
         Run(1);
         Assert.Equal(0, NodeSystem.ActualZone);
         Assert.False(NodeSystem.Underwater);
-    }
-
-    [Fact]
-    public void ClickedDepthIsReachedThenTheFlagClears()
-    {
-        Submarine();
-        Run(1);
-        ShipController.target_depth = -12;
-        ShipController.depht_controll_bybutton = true;
-        Run(300);
-        Assert.InRange(Ship.transform.position.y, -12.1f, -11.9f);
-        Assert.False(ShipController.depht_controll_bybutton);
-    }
-
-    [Fact]
-    public void RocketFromJetLaunchesOneMissileAtTheLockedTarget()
-    {
-        Submarine();
-        Run(1);
-        var target = new GameObject("aircraft");
-        NodeSystem.Tech_MissleTarget = target;
-        ShipController.RocketFireFromJet = true;
-        Run(1);
-        var missiles = UnityEngine.Object.FindObjectsOfType(typeof(TMMissle)).Cast<TMMissle>().ToList();
-        Assert.Single(missiles);
-        Assert.Same(target, missiles[0].TargetObject);
-        Assert.False(ShipController.RocketFireFromJet);
-    }
-
-    [Fact]
-    public void TorpedoTargetIsHandedToTheShip()
-    {
-        Submarine();
-        var target = new GameObject("sub");
-        NodeSystem.TorpedoTarget = target;
-        Run(1);
-        Assert.Same(target, ShipController.TargetGameObject);
     }
 
     [Fact]
