@@ -29,7 +29,7 @@ public class OnlineTests : GameTest
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        server = Process.Start(new ProcessStartInfo("dotnet", $"GameServer.dll {port} {www}") { RedirectStandardOutput = true });
+        server = Process.Start(new ProcessStartInfo("dotnet", $"{Path.Combine(AppContext.BaseDirectory, "GameServer.dll")} {port} {www}") { RedirectStandardOutput = true });
         server.StandardOutput.ReadLine();
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
         Host.Start(data, 7);
