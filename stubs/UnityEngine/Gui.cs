@@ -27,7 +27,6 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) => Record("DrawTexture", position, image?.name);
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) => DrawTexture(position, image);
         public static void Label(Rect position, string text) => Record("Label", position, text);
-        public static void Label(Rect position, string text, GUIStyle style) => Label(position, text);
         public static bool Button(Rect position, Texture image) => Button(position, image?.name, "Button");
         public static bool Button(Rect position, string text) => Button(position, text, "Button");
 
