@@ -53,7 +53,7 @@ public static class Host
 
     public static void Main()
     {
-        Start();
+        Start(seed: (int)DateTime.Now.Ticks);
         Console.WriteLine("Scene MainMenu loaded; data in " + Application.persistentDataPath);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

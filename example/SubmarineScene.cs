@@ -106,7 +106,7 @@ public static partial class Scenes
         GameObject Vessel(string name, float width, float length)
         {
             var v = Body(Prefab(name, tag: "uboat"), width, 10, length);
-            v.AddComponent<Rigidbody>().mass = 500;
+            v.AddComponent<Rigidbody>();
             v.AddComponent<AudioSource>();
             Hull(v, 500);
             var c = v.AddComponent<VesselController>();
@@ -240,11 +240,12 @@ public static partial class Scenes
         {
             Structure("OilRig", 40, 30, 40, 3.39f), Structure("SupplyStation", 30, 12, 30, 0),
         };
+        levelGenerator.IslandMaterial = new Material("Island");
+        foreach (var s in levelGenerator.LevelSet01) s.GetComponent<Renderer>().material = levelGenerator.IslandMaterial;
         levelGenerator.Enabled = true;
         levelGenerator.Object_GenerateRange = 3000;
         levelGenerator.Object_MaxScale = 2.5f;
         levelGenerator.StrategyCamera = strategyCamera;
-        levelGenerator.IslandMaterial = new Material("Island");
         levelGenerator.ShipBodyPosition = ship;
         levelGenerator.TransformHelper = Obj("TransformHelper");
 

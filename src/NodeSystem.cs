@@ -629,8 +629,7 @@ public class NodeSystem : MonoBehaviour
     // AddTextureToObject
     public virtual IEnumerator AddTextureToObject(GameObject @object, string texture_name)
     {
-        // Builds the path from the tex_name field, not from the texture_name parameter.
-        string url = "file://" + Application.persistentDataPath + "/" + tex_name + "";
+        string url = "file://" + Application.persistentDataPath + "/" + texture_name + "";
         WWW www1 = new WWW(url);
         yield return www1;
         @object.renderer.material.mainTexture =((Texture)(www1.texture));

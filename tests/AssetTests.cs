@@ -66,7 +66,7 @@ public class AssetTests : GameTest
     }
 
     [Fact]
-    public void ListAllMaterialLoadsAssetsXmlAndTexturesTheMatchingMaterials_AddTextureToObjectUsesTexName()
+    public void ListAllMaterialLoadsAssetsXmlAndTexturesTheMatchingMaterials_AddTextureToObjectLoadsTheNamedFile()
     {
         Png("hull.png");
         File.WriteAllLines(At("assets.xml"), new[] { "hull.png=Ship", "no separator", "=Diffuse", "sky.png=a=b", "hull.png=Diffuse" });
@@ -82,8 +82,8 @@ public class AssetTests : GameTest
         RunUntil(() => ship.mainTexture != null);
         Assert.Equal((16, 4), (ship.mainTexture.width, ship.mainTexture.height));
         Assert.Null(island.material.mainTexture);
-        node.tex_name = "hull.png";   // the texture_name argument is not used
-        Await(node, node.AddTextureToObject(island.gameObject, "other.png"));
+        node.tex_name = "other.png";
+        Await(node, node.AddTextureToObject(island.gameObject, "hull.png"));
         Assert.Equal(16, island.material.mainTexture.width);
         node.Load("missing.xml");
         Assert.Equal(0, node.keys.length);
@@ -107,11 +107,13 @@ public class AssetTests : GameTest
     }
 
     [Fact]
-    public void MusicFromDiskPlaysTheFile()
+    public void MusicFromDiskPlaysTheFile_NoFileNoClip()
     {
-        var url = Url("mainmusic.mp3", "ID3");
         Submarine();
         var missions = Find<MissionControll>();
+        Await(missions, missions.MusicLoadFromDisk());
+        Assert.Null(missions.FinalSound);
+        var url = Url("mainmusic.mp3", "ID3");
         Await(missions, missions.MusicLoadFromDisk());
         Assert.Equal(url, missions.FinalSound.name);
         Assert.Same(missions.FinalSound, missions.audio.played.Last());

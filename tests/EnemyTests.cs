@@ -226,6 +226,9 @@ public class EnemyTests : GameTest
         Engine.Click(OnScreen(warship).x, OnScreen(warship).y);
         warship.OnGUI2();
         Assert.Same(warship.gameObject, NodeSystem.TorpedoTarget);
+        float distance = Vector3.Distance(Ship.transform.position, warship.transform.position);
+        Run(250);                                   // its feelers are clear: it closes in
+        Assert.True(Vector3.Distance(Ship.transform.position, warship.transform.position) < distance - 10);
     }
 
     [Fact]

@@ -1,4 +1,6 @@
 // The start as a user takes it: typed commands through the example's host and scene code.
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +25,18 @@ public class ExampleTests : GameTest
         Type("run 250", "click 1000 273", "run 100", "click 1126 119", "run 1", "click 128 684", "run 2");
         Assert.Equal("MainMenu", Engine.LoadedLevel);
         Assert.Contains("upgradepoint = 4", Host.Command("prefs"));
+    }
+
+    [Fact]
+    public void EachStartSeedsAfresh_ASecondNewProfileGetsAnotherID()
+    {
+        string NewProfile(string folder)
+        {
+            Application.persistentDataPath = folder;
+            Console.SetIn(new StringReader("run 1\nquit"));
+            Host.Main();
+            return PlayerPrefs.GetString("user_ID");
+        }
+        Assert.NotEqual(NewProfile(data), NewProfile(Path.Combine(data, "second")));
     }
 }

@@ -185,6 +185,7 @@ public class LevelTests : GameTest
         Run(20);
         var level = Find<LevelGenerator>();
         var clones = level.Object_Clones.Where(c => c != null).ToList();
+        Assert.All(clones, c => Assert.Same(level.IslandMaterial, c.renderer.material));
         var cam = Camera.main.transform;
         float Off(GameObject c)
         {

@@ -77,8 +77,8 @@ public class SceneryTests : GameTest
         Submarine(0, 0);
         Screen.lockCursor = false;
         Screen.showCursor = true;
-        Input.mousePosition = new Vector3(300, 200, 0);
-        bool Cursor() => GUI.Calls.Any(c => c.kind == "DrawTexture" && c.content == "Cursor" && c.rect.ToString() == new Rect(284, 504, 32, 32).ToString());
+        Engine.Click(640, 360);
+        bool Cursor() => GUI.Calls.Any(c => c.kind == "DrawTexture" && c.content == "Cursor" && c.rect.ToString() == new Rect(624, 344, 32, 32).ToString());
 
         Engine.PressKey(KeyCode.F12);
         Run(1);
@@ -94,6 +94,5 @@ public class SceneryTests : GameTest
         Engine.PressKey(KeyCode.F11);
         Run(1);
         Assert.True(Screen.showCursor);
-        Input.mousePosition = Vector3.zero;
     }
 }

@@ -16,6 +16,7 @@ public class ShipControllerTests : GameTest
         Assert.False(ShipController.IsGameOver);
 
         Ship.transform.position = new Vector3(900, 0, 0);
+        ShipController.ShipHealth = 100000;         // the enemies close in for a minute
         Run(3100);
         Assert.Contains(GUI.Calls, c => c.content == "MapBackground");
         ShipController.ShipHealth = 0;

@@ -60,7 +60,11 @@ namespace UnityEngine
 
         internal static void RequestLevel(string name) => levelToLoad = name;
 
-        public static void Click(float x, float y) => GUI.click = new Vector2(x, y);
+        public static void Click(float x, float y)
+        {
+            GUI.click = new Vector2(x, y);
+            Input.mousePosition = new Vector3(x, Screen.height - y, 0);
+        }
         public static void PressKey(KeyCode key) => Input.pressed.Add(key);
 
         /// <summary>Runs one frame: physics, Start, Update, coroutines, OnGUI, then pending destroys and loads.</summary>

@@ -127,7 +127,7 @@ namespace UnityEngine
             }
         }
 
-        public AudioClip GetAudioClip(bool threeD, bool stream) => new AudioClip(url);
+        public AudioClip GetAudioClip(bool threeD, bool stream) => error == null && bytes.Length > 0 ? new AudioClip(url) : null;
 
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
     }
