@@ -18,6 +18,7 @@ public class AirObject : MonoBehaviour {
 			clone2.SetActive(true);
 			Destroy(gameObject);
 		}
+		else Destroy(gameObject);
 	}
 	//Collider hit something
 	public virtual void OnCollisionEnter(Collision @object) {

@@ -83,7 +83,7 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 		float enemyCount = UnityEngine.Random.Range(3, 3 + distRat);
 		int cloneRange = 200;
 		int randRot = UnityEngine.Random.Range(0, 360);
-		Convoy_Ships = new UnityEngine.GameObject[(int)enemyCount];
+		Convoy_Ships = new UnityEngine.GameObject[UnityEngine.Mathf.CeilToInt(enemyCount)];
 		for(int i = 0; i < enemyCount; i++) 
 		{
 			UnityEngine.GameObject enemyObj = null;
@@ -94,8 +94,8 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 			if(i == 0) 
 			{
 				enemyObj = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(Carrier, enemyPos, UnityEngine.Quaternion.EulerAngles(0, randRot, 0)));
-				// enemyCount can be fractional, so the loop may run once more than the truncated
-				// array has slots. For example, 4.7 gives four slots and five passes.
+				// enemyCount can be fractional; the array is rounded up so that every pass has a
+				// slot. For example, 4.7 gives five slots and five passes.
 				if(i < Convoy_Ships.Length) 
 				{
 					Convoy_Ships[i] = enemyObj;
@@ -112,7 +112,7 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 			}
 			else 
 			{
-				enemyObj = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(ConvoyElements[UnityEngine.Random.Range(0, ConvoyElements.Length - 1)], enemyPos, UnityEngine.Quaternion.EulerAngles(0, randRot, 0)));
+				enemyObj = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(ConvoyElements[UnityEngine.Random.Range(0, ConvoyElements.Length)], enemyPos, UnityEngine.Quaternion.EulerAngles(0, randRot, 0)));
 				if(i < Convoy_Ships.Length) 
 				{
 					Convoy_Ships[i] = enemyObj;

@@ -90,14 +90,14 @@ public class Convoy : UnityEngine.MonoBehaviour
 		float enemyCount = UnityEngine.Random.Range(3, 3 + distRat);
 		int cloneRange = 200;
 		int randRot = UnityEngine.Random.Range(0, 360);
-		Convoy_Ships = new UnityEngine.GameObject[(int)enemyCount];
+		Convoy_Ships = new UnityEngine.GameObject[UnityEngine.Mathf.CeilToInt(enemyCount)];
 		for(int i = 0; i < enemyCount; i++) 
 		{
 			UnityEngine.Vector3 enemyPos = (transform.position + new UnityEngine.Vector3(UnityEngine.Random.Range(cloneRange, -cloneRange), 0, UnityEngine.Random.Range(cloneRange, -cloneRange)));
 			float distance = UnityEngine.Vector3.Distance(enemyPos, new UnityEngine.Vector3(0, 0, 0));
-			UnityEngine.GameObject enemyObj = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(ConvoyElements[UnityEngine.Random.Range(0, ConvoyElements.Length - 1)], enemyPos, UnityEngine.Quaternion.EulerAngles(0, randRot, 0)));
+			UnityEngine.GameObject enemyObj = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(ConvoyElements[UnityEngine.Random.Range(0, ConvoyElements.Length)], enemyPos, UnityEngine.Quaternion.EulerAngles(0, randRot, 0)));
 			float classRatio = (UnityEngine.Mathf.Round(distance / 300));
-			// A fractional enemyCount gives one more pass than the truncated array has slots.
+			// A fractional enemyCount is rounded up for the array, so every pass has a slot.
 			if(i < Convoy_Ships.Length) 
 			{
 				Convoy_Ships[i] = enemyObj;

@@ -216,10 +216,9 @@ public class EnemyGeneratorAndHandler : UnityEngine.MonoBehaviour
         int i = 0;
         while (i < count) {
             newpos = new UnityEngine.Vector3((originVector.x + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))), 0, (originVector.y + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))));
-            // Rerolls until clear of level objects by 80 units; only the first roll has y = 0, the
-            // rerolls get 16..50 like helicopters.
+            // Rerolls until clear of level objects by 80 units, each roll at sea level.
             while (this.CheckLevelComponentDistance(80, newpos) != check) {
-                newpos = new UnityEngine.Vector3((originVector.x + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))), UnityEngine.Random.Range(50, 15), (originVector.y + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))));
+                newpos = new UnityEngine.Vector3((originVector.x + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))), 0, (originVector.y + UnityEngine.Random.Range(EnemyUboatRange, (-EnemyUboatRange))));
             }
             this.GeneratedDistance = UnityEngine.Vector3.Distance(newpos, new UnityEngine.Vector3(0, 0, 0));
             // The 600-unit test runs after the clearance loop, so a close roll repeats the whole

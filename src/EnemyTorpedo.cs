@@ -62,8 +62,7 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
         ReactionTimer = (10 + (NodeSystem.game_difficulty * 20));
         TargetAntiTorpedoEnabled = false;
         exploded = false;
-        // The collider stays off during the launch phase; line 571 turns it off again each frame
-        // while homing.
+        // The collider stays off during the launch phase; homing turns it on.
         collider.enabled = false;
         // Starts far away so the first frames never count as a hit.
         distance = 1000;
@@ -182,7 +181,7 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
                     transform.rotation = UnityEngine.Quaternion.Slerp(transform.rotation, targetRotation, (UnityEngine.Time.deltaTime * 2));
                 }
 
-                collider.enabled = false;
+                collider.enabled = true;
             }
 
             if (TargetAntiTorpedoEnabled && TargetAntiTorpedo != null) {

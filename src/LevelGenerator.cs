@@ -135,7 +135,7 @@ public class LevelGenerator : MonoBehaviour {
 
 
 
-			while (Mathf.Abs(Vector3.Distance(coord, new Vector3 (0,0,0))) < 180) coord = new Vector3(center.x + Random.Range(Object_GenerateRange, -Object_GenerateRange), 0, center.y + Random.Range(Object_GenerateRange, -Object_GenerateRange));
+			while (Mathf.Abs(Vector3.Distance(coord, new Vector3 (0,0,0))) < 180) coord = new Vector3(center.x + Random.Range(Object_GenerateRange, -Object_GenerateRange), this.Object_TargetDepht_Y, center.y + Random.Range(Object_GenerateRange, -Object_GenerateRange));
 
 			float scale;
 
@@ -164,11 +164,10 @@ public class LevelGenerator : MonoBehaviour {
 		for (int i3 = 0; i3 < StructureAmount-1; i3++) {
 			
 			int id1 = Random.Range(0, StructureSet01.Length);
-			// Structures spread over ±3000 at height 3.39; a rerolled point uses
-			// Object_GenerateRange and Y = 0 instead.
+			// Structures spread over ±3000 at height 3.39, a rerolled point too.
 			Vector3 coord = new Vector3(Random.Range(range, -range), 3.39f, Random.Range(range, -range));
 			
-			while (Mathf.Abs(Vector3.Distance(coord, new Vector3 (0,0,0))) < 180) coord = new Vector3(Random.Range(Object_GenerateRange, -Object_GenerateRange), 0, center.y + Random.Range(this.Object_GenerateRange, -this.Object_GenerateRange));
+			while (Mathf.Abs(Vector3.Distance(coord, new Vector3 (0,0,0))) < 180) coord = new Vector3(Random.Range(range, -range), 3.39f, Random.Range(range, -range));
 			
 			Structure_ID[i3] = id1;
 			Structure_Positions[i3] = coord;
@@ -184,14 +183,14 @@ public class LevelGenerator : MonoBehaviour {
 
 	public virtual void StrategyMode() {
 
-		// This runs every frame, so the flag flips back on the next call while the strategy camera
-		// stays main, and the material alternates between black and white.
+		// This runs every frame: the islands turn black when the strategy camera becomes main and
+		// white again once it is not.
 		if ((Camera.main.gameObject == StrategyCamera) && !(StrategyModeActivated)) {
 			StrategyModeActivated = true;
-			IslandMaterial.SetColor("Main Color", Color.black);
-		} else {
+			IslandMaterial.SetColor("_Color", Color.black);
+		} else if (Camera.main.gameObject != StrategyCamera) {
 			StrategyModeActivated = false;
-			IslandMaterial.SetColor("Main Color", Color.white);
+			IslandMaterial.SetColor("_Color", Color.white);
 		}
 
 	}
@@ -279,9 +278,8 @@ public class LevelGenerator : MonoBehaviour {
 
 		NodeSystem.CargoInRange=false;
 		
-		// Iterating to Length-1 skips the last found cargo object. With no cargo found, the loop
-		// does nothing and CargoInRange ends false.
-		for (int i = 0; i < cargo1.Length-1; i++) {
+		// With no cargo found, the loop does nothing and CargoInRange ends false.
+		for (int i = 0; i < cargo1.Length; i++) {
 
 			calc = Vector3.Distance(ShipBodyPosition.transform.position, cargo1[i].transform.position);
 			
@@ -313,7 +311,7 @@ public class LevelGenerator : MonoBehaviour {
 		// quality the list from Start is reused.
 		if (NodeSystem.HighGraphicQuality == 0) enemy_uboat = GameObject.FindGameObjectsWithTag("uboat");
 
-		for (i = 0; i < enemy_uboat.Length-1; i++) {
+		for (i = 0; i < enemy_uboat.Length; i++) {
 
 
 				if (enemy_uboat[i] != null) {
@@ -330,7 +328,7 @@ public class LevelGenerator : MonoBehaviour {
 
 		}
 		i=0;
-		for (i = 0; i < enemy_apache.Length-1; i++) {
+		for (i = 0; i < enemy_apache.Length; i++) {
 			
 			
 			if (enemy_apache[i] != null) {

@@ -501,7 +501,7 @@ using UnityScript.Lang;
         string PHP_File_Link = "http://tortezo.example/android/gameassets/users/write.php";
         string postURL = PHP_File_Link + "?" + "&s1=" + WWW.EscapeURL(s1) + "&s2=" + WWW.EscapeURL(s2);
         WWW www = new WWW(postURL);
-        yield return postURL;
+        yield return www;
         new WaitForSeconds(50);
     }
 
@@ -513,7 +513,7 @@ using UnityScript.Lang;
         string PHP_File_Link = "http://tortezo.example/android/gameassets/unique/write.php";
         string postURL = PHP_File_Link + "?" + "&s1=" + WWW.EscapeURL(IDFile) + "&s2=" + WWW.EscapeURL(s2);
         WWW www = new WWW(postURL);
-        yield return postURL;
+        yield return www;
         new WaitForSeconds(50);
     }
 

@@ -190,7 +190,7 @@ public class Map : MonoBehaviour {
 		// Cleared first so the flag only stays set while an armed ship is in range on this pass.
 		NodeSystem.Warning_VesselInShootRange = false;
 		
-		for (int i = 0; i < Map_Uboat.Length-1; ++i) 
+		for (int i = 0; i < Map_Uboat.Length; ++i) 
 		{
 			// Only ships whose name contains "War" count as armed.
 			if(Map_Uboat[i] != null && Map_Uboat[i].name.Contains("War"))
@@ -206,7 +206,7 @@ public class Map : MonoBehaviour {
 	
 	public virtual void Enemy () {
 		
-		for (int i = 0; i < Map_Uboat.Length-1; ++i) 
+		for (int i = 0; i < Map_Uboat.Length; ++i) 
 		{
 			if(Map_Uboat[i] != null)
 			{	

@@ -65,7 +65,7 @@ public class MissionControll : MonoBehaviour {
 			// Keeps drawing points until one is at least 400 from the world origin and clear of
 			// level parts. It never ends if no such point exists.
 			while(Mathf.Abs(Vector3.Distance(Position, new Vector3(0, 0, 0))) < 400 || !CheckLevelComponentDistance(120, Position))
-				Position = new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
+				Position = transform.position+new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
 			
 			// Picks a mission prefab at random; Mission_Types must not be empty.
 			GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, (Mission_Types.Length))], Position, Quaternion.identity);
@@ -85,7 +85,7 @@ public class MissionControll : MonoBehaviour {
 		
 		// Uses a smaller clearance than the first batch, 80 against 120.
 		while(Mathf.Abs(Vector3.Distance(Position, new Vector3(0, 0, 0))) < 400 || !CheckLevelComponentDistance(80, Position))
-			Position = new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
+			Position = transform.position+new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
 		
 		GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, (Mission_Types.Length))], Position, Quaternion.identity);
 		MissionObject.SetActive(true);
@@ -235,7 +235,7 @@ public class MissionControll : MonoBehaviour {
 				GUI.DrawTexture (new Rect (p1.x-size*0.5f, Screen.height-p1.y-size, size, size), GUIIcons[0]);
 				
 				if (GUI.Button (new Rect (p1.x-size*0.8f*0.5f, Screen.height-p1.y-size, size*0.8f, size*0.8f), ""))
-					NodeSystem.ItemGetString = "基地 "+NodeSystem.NearestMissionDistance.ToString("F1")+" 米";
+					NodeSystem.ItemGetString = "基地 "+Vector3.Distance(MainShip.transform.position, MainBase.transform.position).ToString("F1")+" 米";
 			}
 		}		
 		

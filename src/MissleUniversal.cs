@@ -35,8 +35,11 @@ public class MissleUniversal : MonoBehaviour
 		if (transform.position.y < - 5)
 		{
 			GameObject waterexplosion;
-			waterexplosion = Instantiate(Explosion, transform.position, Quaternion.identity) as GameObject;
-			waterexplosion.gameObject.SetActive(true);
+			if (Explosion != null)
+			{
+				waterexplosion = Instantiate(Explosion, transform.position, Quaternion.identity) as GameObject;
+				waterexplosion.gameObject.SetActive(true);
+			}
 			Destroy(gameObject);
 		}
 		else

@@ -38,7 +38,7 @@ public class ServerCommunication : MonoBehaviour
     public virtual void Update()
     {
 
-    if ((log_enabled) && (Message != String.Empty))
+    if ((log_enabled) && !String.IsNullOrEmpty(Message))
     {
 
         // The file name keys each message by day and year, e.g. day 45 of 2024 gives
@@ -64,7 +64,7 @@ public class ServerCommunication : MonoBehaviour
 
     WWW www = new WWW(postURL);
 
-    yield return postURL;
+    yield return www;
     new WaitForSeconds(50);
 
     }
@@ -81,7 +81,7 @@ public class ServerCommunication : MonoBehaviour
 
     WWW www = new WWW(postURL);
 
-    yield return postURL;
+    yield return www;
     new WaitForSeconds(50);
 
     }

@@ -91,7 +91,7 @@ public class Torpedo : MonoBehaviour
 			
 			transform.rotation = Quaternion.Slerp(transform.rotation, trg_rotation, Time.deltaTime * 0.8f);
 			
-			collider.enabled = false;
+			collider.enabled = true;
 		}
 		else
 		{
@@ -128,6 +128,7 @@ public class Torpedo : MonoBehaviour
 				Destroy(this.gameObject);
 			}
 			
+			Destroy(this.gameObject);
 		}
 		
 		

@@ -157,10 +157,10 @@ public class UFO : MonoBehaviour
        else
           transform.position = new Vector3(UnityEngine.Random.Range(-5000, 5000), UnityEngine.Random.Range(15,35), UnityEngine.Random.Range(-5000, 5000));
        // A hit during a visit jumps the counter past the slow phase, so the craft departs at full
-       // speed, and frame 600 can no longer be reached in this visit.
+       // speed, and frame 600 can no longer be reached in this visit; the visit still runs out.
        if(stophalter > 0)
           stophalter = 1501;
-       stop = false;
+       stop = stophalter > 0;
        NewPosition.y = 100;
     }
         

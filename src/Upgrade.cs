@@ -139,7 +139,7 @@ public class Upgrade : MonoBehaviour
 		string PHP_File_Link = "http://game-stats.example/android/gameassets/unique/write.php";
 		string postURL = 	PHP_File_Link + "?" +"&s1="+WWW.EscapeURL(IDFile)+  "&s2="+WWW.EscapeURL(s2);
 		WWW www = new WWW(postURL);     
-		yield return postURL ;
+		yield return www ;
 		new WaitForSeconds(50);		
 	}
 	
@@ -147,9 +147,8 @@ public class Upgrade : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Reads every stored slot into UpgradePoint. A missing key gets a random level from 0 to 9
-	/// written to PlayerPrefs (Random.Range with int bounds excludes 10), but the array slot stays
-	/// 0 for this session, so the stored value appears on the next load.
+	/// Reads every stored slot into UpgradePoint. A missing key is stored as level 0, as the
+	/// array slot holds it.
 	/// </summary>
 	public virtual void LoadSettings(){		
 		
@@ -161,7 +160,7 @@ public class Upgrade : MonoBehaviour
 			if (PlayerPrefs.HasKey(i.ToString() ) == yes){
 				UpgradePoint[i] = PlayerPrefs.GetInt(i.ToString() );
 			} else {		
-					PlayerPrefs.SetInt(i.ToString(), Random.Range(0,10) ); //first time start up
+					PlayerPrefs.SetInt(i.ToString(), 0 ); //first time start up
 			}
 		
 		}
@@ -187,7 +186,7 @@ public class Upgrade : MonoBehaviour
 				UpgradePoint[i] = PlayerPrefs.GetInt(i.ToString() );
 				totalPoint+= UpgradePoint[i];
 			} else {
-				PlayerPrefs.SetInt(i.ToString(), Random.Range(0,10) ); //first time start up
+				PlayerPrefs.SetInt(i.ToString(), 0 ); //first time start up
 			}
 		}	
 		

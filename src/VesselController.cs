@@ -76,16 +76,15 @@ public class VesselController : MonoBehaviour
           TorpedoLauncher_enabled = true;
        ShipDistance = 1000 ;
        shoot_timer = UnityEngine.Random.Range(0, 500);
-       shoot_timer = UnityEngine.Random.Range(0, 500);    
+       shoot_timer2 = UnityEngine.Random.Range(0, 500);    
     }
 
     public virtual void Update()
     {
        updateTimer++;
        
-       // While the ship is alive it is pinned to sea level every frame.
-       if(((health)gameObject.GetComponent(typeof(health))).Health > 0)
-          ExpectionHandler();
+       // While the ship is alive it is pinned to sea level every frame; a dead one loses its tag.
+       ExpectionHandler();
        
        
        // The ray flags are refreshed only every 301 frames. With both rays clear the ship pushes
@@ -216,8 +215,8 @@ public class VesselController : MonoBehaviour
 
     public virtual  void ExpectionHandler()
     {
-       // Forces the hull back to y 0.
-       if(transform.position.y != 0)
+       // Forces a living hull back to y 0.
+       if(transform.position.y != 0 && ((health)gameObject.GetComponent(typeof(health))).Health > 0)
        {
           int a = 0;
           transform.position = new Vector3(transform.position.x, a, transform.position.z);
@@ -225,7 +224,7 @@ public class VesselController : MonoBehaviour
        }
 
        // A dead ship loses its tag, so it is no longer treated as a tagged target.
-       if(((health)gameObject.GetComponent(typeof(health))).Health < 0)
+       if(((health)gameObject.GetComponent(typeof(health))).Health <= 0)
           gameObject.tag = string.Empty;
     }
 

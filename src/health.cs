@@ -86,9 +86,12 @@ public class health : MonoBehaviour
              NodeSystem.TorpedoTarget = null;
 
           GameObject smo;
-          smo = (GameObject)Instantiate(SmokeToDiveAfterDie, transform.position, Quaternion.identity);
-          smo.transform.parent = transform;
-          smo.SetActive(true);
+          if(SmokeToDiveAfterDie != null)
+          {
+             smo = (GameObject)Instantiate(SmokeToDiveAfterDie, transform.position, Quaternion.identity);
+             smo.transform.parent = transform;
+             smo.SetActive(true);
+          }
           // Clamping to 0 and setting the flag ensures this death block runs only once.
           Health = 0;
           divedowntodeath = true; 

@@ -30,7 +30,8 @@ public class EnemyTests : GameTest
     {
         Submarine();
         Run(1);
-        var sub = Nearest<Enemy_Uboat>(u => !u.Stationary && u.EnemyCLASS >= 2);    // fires within 160 or more
+        // Fires within 160 or more; 7 deep, so the surfaced ship's depth marker reads 2.
+        var sub = Nearest<Enemy_Uboat>(u => !u.Stationary && u.EnemyCLASS >= 2 && u.transform.position.y == -7);
         Approach(sub, 120, 0);
         var start = Vector3.Distance(sub.transform.position, Ship.transform.position);
         Run(580);                                   // it wakes after 500 frames, its markers 70 later
@@ -92,6 +93,9 @@ public class EnemyTests : GameTest
         carrier.hornTimer = carrier.hornTimeFrame + 1;     // the horn's ticks come every 301 frames
         Run(1);
         Assert.Contains(carrier.audio.played, c => c.name == "ShipHorn");
+        carrier.GetComponent<health>().Health = 0;      // sunk: no longer a target
+        Run(1);
+        Assert.DoesNotContain(carrier.gameObject, GameObject.FindGameObjectsWithTag("uboat"));
         NodeSystem.CarrierUnderAtack = false;
     }
 

@@ -127,7 +127,7 @@ public class LevelTests : GameTest
         Assert.All(Object.FindObjectsOfType(typeof(Apache)).Cast<Apache>(), a =>
             Assert.True(D(a) > 600 && a.ApacheCLASS == Class(a) && a.health >= Class(a) * 100 + 160 && a.health <= Class(a) * 200 + 160));
         Assert.All(Object.FindObjectsOfType(typeof(VesselController)).Cast<VesselController>(), v =>
-            Assert.True(D(v) > 600 && v.EnemyCLASS == Class(v) && v.GetComponent<health>().Health is var h && h >= 460 && h <= 460 + Class(v) * 100));
+            Assert.True(D(v) > 600 && v.transform.position.y == 0 && v.EnemyCLASS == Class(v) && v.GetComponent<health>().Health is var h && h >= 460 && h <= 460 + Class(v) * 100));
         Assert.All(Object.FindObjectsOfType(typeof(Typhoon_Uboat)).Cast<Typhoon_Uboat>(), t =>
             Assert.True(D(t) > 1000 && t.GetComponent<health>().Health == 24000));
 
@@ -157,8 +157,9 @@ public class LevelTests : GameTest
         Run(6);     // frame 20 scenery, frame 25 structures
         AssertWorldAround(Vector3.zero);
         Run(5);     // frame 30: enemies
-        var subs = level.enemy_uboat.SkipLast(1).Where(u => Mathf.Abs(u.transform.position.magnitude - 1000) > 20).ToList();
-        Assert.All(subs, u => Assert.Equal(u.transform.position.magnitude < 1000, u.activeInHierarchy));
+        bool Clear(GameObject u) => Mathf.Abs(u.transform.position.magnitude - 1000) > 20;
+        var subs = level.enemy_uboat.Where(Clear).ToList();
+        Assert.All(subs.Concat(level.enemy_apache.Where(Clear)), u => Assert.Equal(u.transform.position.magnitude < 1000, u.activeInHierarchy));
         Run(5);     // frame 35: visible count
         Assert.Equal(GameObject.FindGameObjectsWithTag("combine").Length, NodeSystem.TotalVisibleObjects);
         Run(6);     // frame 41: cargo
@@ -169,17 +170,22 @@ public class LevelTests : GameTest
         AssertWorldAround(Ship.transform.position);
         Assert.True(level.Structure_Clones[0] != null);
 
-        var cargo = GameObject.FindGameObjectsWithTag("cargo");   // a crate with the sleeping sub closest to it
-        var (crate, sleeper) = cargo.SkipLast(1).SelectMany(c => subs.Where(u => !u.activeInHierarchy).Select(u => (c, u)))
+        var cargo = GameObject.FindGameObjectsWithTag("cargo");
+        Ship.transform.position = cargo[^1].transform.position + new Vector3(100, 0, 0);   // the last crate found
+        Run(41);
+        Assert.True(NodeSystem.CargoInRange && cargo[^1].renderer.enabled);
+
+        // A crate with the sleeping sub closest to it.
+        var (crate, sleeper) = cargo.SelectMany(c => subs.Where(u => !u.activeInHierarchy).Select(u => (c, u)))
             .OrderBy(p => Vector3.Distance(p.c.transform.position, p.u.transform.position)).First();
         Ship.transform.position = crate.transform.position + new Vector3(100, 0, 0);
         Run(41);
         Assert.Equal(new[] { true, true, true }, new[] { sleeper.activeInHierarchy, NodeSystem.CargoInRange, crate.renderer.enabled });
-        Assert.All(cargo.SkipLast(1).Where(c => Vector3.Distance(c.transform.position, Ship.transform.position) > 150), c => Assert.False(c.renderer.enabled));
+        Assert.All(cargo.Where(c => Vector3.Distance(c.transform.position, Ship.transform.position) > 150), c => Assert.False(c.renderer.enabled));
     }
 
     [Fact]
-    public void CullingHidesCloneBehindTheCamera_StrategyViewHandsOverToTheRadarAndBlinksTheIslandMaterial()
+    public void CullingHidesCloneBehindTheCamera_StrategyViewHandsOverToTheRadarAndTurnsTheIslandsBlackWhileItLasts()
     {
         Submarine(0, 0);
         Run(20);
@@ -202,7 +208,10 @@ public class LevelTests : GameTest
         level.CullingModule();
         Assert.All(clones, c => Assert.False(c.activeInHierarchy));
         Assert.True(RadarSystem.RadarEnabled);
-        var colors = Enumerable.Range(0, 3).Select(_ => { Run(1); return (Color)level.IslandMaterial.properties["Main Color"]; }).ToList();
-        Assert.Equal(new[] { Color.black, Color.white, Color.black }.Select(c => c.r), colors.Select(c => c.r));
+        Color Island() { Run(1); return (Color)level.IslandMaterial.properties["_Color"]; }
+        Assert.Equal(new[] { Color.black, Color.black, Color.black }, new[] { Island(), Island(), Island() });
+        level.StrategyCamera.GetComponent<Camera>().enabled = false;
+        cam.GetComponent<Camera>().enabled = true;
+        Assert.Equal(Color.white, Island());
     }
 }

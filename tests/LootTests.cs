@@ -83,6 +83,21 @@ public class LootTests : GameTest
     }
 
     [Fact]
+    public void AHullWithoutASmokeTrailStillSinksAndCounts()
+    {
+        Submarine();
+        var prefab = Find<EnemyGeneratorAndHandler>().TyphoonClass.GetComponent<health>();
+        prefab.SmokeToDiveAfterDie = null;
+        var copy = (health)Object.Instantiate(prefab, new Vector3(0, -40, 900), Quaternion.identity);
+        copy.gameObject.SetActive(true);
+        int kills = NodeSystem.TotalEnemyKill;
+        copy.Health = -1;
+        Run(1);
+        Assert.False(copy);
+        Assert.Equal(kills + 1, NodeSystem.TotalEnemyKill);
+    }
+
+    [Fact]
     public void TheMagnetPullsADropIn_AboveDifficulty5ItPaysCashOnly_ANewDropSwitchesTheMagnetOff()
     {
         Submarine(3, 6);
@@ -192,12 +207,13 @@ public class LootTests : GameTest
     }
 
     [Fact]
-    public void TheUfoOverTheShipRepairsItOnTheSixHundredthFrameOfItsVisit()
+    public void TheUfoOverTheShipRepairsItOnTheSixHundredthFrameOfItsVisit_AfterAHitTheVisitStillRunsOut()
     {
         Submarine();
         Run(1);
-        var ufo = Find<UFO>().transform.position;
-        Ship.transform.position = new Vector3(ufo.x + 40, -5, ufo.z);   // -5: out of the gunners' reach, yet above -6
+        var ufo = Find<UFO>();
+        void Visit() => Ship.transform.position = new Vector3(ufo.transform.position.x + 40, -5, ufo.transform.position.z);   // -5: out of the gunners' reach, yet above -6
+        Visit();
         ShipController.ShipHealth = 100;
         ShipController.DieselStatus = ShipController.BatteryStatus = 0;
         float tech = NodeSystem.TechPoint;
@@ -208,5 +224,15 @@ public class LootTests : GameTest
         Assert.Equal((NodeSystem.Ship_OilTank, NodeSystem.Ship_BatteryCapacity), (ShipController.DieselStatus, ShipController.BatteryStatus));
         Assert.Equal(tech + 10, NodeSystem.TechPoint);
         Assert.Equal("UFO Contact Report:", NodeSystem.InfoBox_Header);
+
+        var rock = new GameObject("Rock");              // something runs into the craft, which jumps away
+        rock.AddComponent<Collider>().size = Vector3.one * 30;
+        rock.AddComponent<Rigidbody>();
+        rock.transform.position = ufo.transform.position;
+        Run(2510);                                      // on at full speed from frame 1501 of the visit, which ends after 4000
+        Visit();
+        ShipController.ShipHealth = 100;
+        Run(601);
+        Assert.Equal((int)NodeSystem.Ship_Health, ShipController.ShipHealth);
     }
 }

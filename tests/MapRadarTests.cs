@@ -28,10 +28,11 @@ public class MapRadarTests : GameTest
         Assert.Equal(new[] { missions.Length, LevelGenerator.Structure_Positions.Length }, new[] { Icons("MapIcon0").Length, Icons("MapIcon4").Length });
         Assert.All(new[] { "MapView36", "MapShipAngle36", "MapIcon1", "MapIcon2", "MapIcon3", "MapIcon5", "MapIcon8", "MapIcon9" },
             t => Assert.True(Icons(t).Length > 0, t));
+        Assert.Equal(Find<Map>().Map_Uboat.Count(u => u), Icons("MapIcon2").Length + Icons("MapIcon3").Length);   // every boat, the last one too
 
         var baseMarker = Icons("MissionIcon0")[0];
         Click(baseMarker.x + baseMarker.width / 2, baseMarker.y + baseMarker.height * 0.4f);
-        Assert.StartsWith("基地 ", NodeSystem.ItemGetString);
+        Assert.Equal("基地 " + Vector3.Distance(Ship.transform.position, Find<Map>().MainBase.transform.position).ToString("F1") + " 米", NodeSystem.ItemGetString);
 
         var mission = missions.OrderByDescending(m => m.transform.position.z).First();
         var icon = Icons("MapIcon0")[Array.IndexOf(missions, mission)];
@@ -54,19 +55,21 @@ public class MapRadarTests : GameTest
         Submarine(0, 0);
         Run(1);
         var map = Find<Map>();
-        var listed = map.Map_Uboat.SkipLast(1).ToList();
-        var warships = listed.Where(u => u.name.Contains("War")).ToList();
-        var sub = listed.Except(warships).First(u => warships.All(w => Flat(w, u) > 700));
-        Ship.transform.position = new Vector3(sub.transform.position.x + 50, 0, sub.transform.position.z);
+        var warship = map.Map_Uboat.Last();    // the last one listed, alone within 500 of the ship
+        Assert.Contains("War", warship.name);
+        var others = map.Map_Uboat.SkipLast(1).Where(u => u.name.Contains("War")).ToList();
+        Ship.transform.position = Enumerable.Range(0, 36).Select(a => warship.transform.position + Quaternion.Euler(0, a * 10, 0) * new Vector3(0, 0, 420))
+            .First(p => others.All(w => Vector2.Distance(new Vector2(p.x, p.z), new Vector2(w.transform.position.x, w.transform.position.z)) > 560));
         Run(146);   // frame 147: the check
-        Assert.False(NodeSystem.Warning_VesselInShootRange);
-
-        Run(105);   // frame 252: the list is refreshed from what is active
-        var warship = map.Map_Uboat.SkipLast(1).First(u => u.name.Contains("War"));
-        Ship.transform.position = new Vector3(warship.transform.position.x, 0, warship.transform.position.z + 420);
-        Run(146);   // frame 398: the check
         Assert.InRange(Flat(warship, Ship), 0, 500);
         Assert.True(NodeSystem.Warning_VesselInShootRange);
+
+        Run(105);   // frame 252: the list is refreshed from what is active
+        var warships = map.Map_Uboat.Where(u => u.name.Contains("War")).ToList();
+        var sub = map.Map_Uboat.Except(warships).First(u => warships.All(w => Flat(w, u) > 700));
+        Ship.transform.position = new Vector3(sub.transform.position.x + 50, 0, sub.transform.position.z);
+        Run(146);   // frame 398: the check
+        Assert.False(NodeSystem.Warning_VesselInShootRange);
     }
 
     static float Bearing(Vector3 p, Vector3 from) => (Mathf.Rad2Deg * (float)Math.Atan2(p.x - from.x, p.z - from.z) + 360) % 360;

@@ -182,6 +182,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void WithoutStoredLevelsTheUpgradeScreenStoresThemAtZero_ReopenedItRefundsNothing()
+    {
+        Engine.LoadLevel("ShipUpgrade");    // before the menu has made a profile
+        Run(1);
+        Assert.All(Enumerable.Range(0, 50), i => Assert.True(PlayerPrefs.HasKey(i.ToString()) && Pref(i) == 0));
+        Engine.LoadLevel("ShipUpgrade");
+        Run(100);
+        Refund();
+        Assert.Equal(0, PlayerPrefs.GetInt("upgradepoint"));
+    }
+
+    [Fact]
     public void NextPageShowsThatPagesShipAndStatsEasesTheCameraAndWrapsAfterSix()
     {
         OpenUpgrade();

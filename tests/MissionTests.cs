@@ -3,6 +3,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class MissionTests : GameTest
 {
@@ -32,11 +33,17 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void ConvoyEndsOnlyWhenEveryShipIsGone()
+    public void ConvoyTracksEveryEscortOfEitherTypeAndEndsOnlyWhenEveryShipIsGone()
     {
         Submarine();
+        Run(1);
+        var mission = (GameObject)Object.Instantiate(Find<MissionControll>().Mission_Types[0], new Vector3(0, 0, 900), Quaternion.identity);
+        mission.SetActive(true);                    // a convoy, as GenerateMission places one
         Run(2);                                     // the missions' Start has spawned their ships
-        var convoy = All<Convoy>()[0];
+        var escorts = All<Convoy>().SelectMany(c => c.Convoy_Ships).Concat(All<AircraftCarrier>().SelectMany(c => c.Convoy_Ships.Skip(1))).ToList();
+        Assert.Equal(All<VesselController>().Count(v => v.Convoy), escorts.Count + All<AircraftCarrier>().Length);
+        Assert.Equal(new[] { "WarShip_Destroyer(Clone)", "WarShip_Frigate(Clone)" }, escorts.Select(s => s.name).Distinct().Order());
+        var convoy = mission.GetComponent<Convoy>();
         var ships = convoy.Convoy_Ships;
         foreach (var s in ships.Skip(1)) Destroy(s);
         Run(250);                                   // one check every 248 frames

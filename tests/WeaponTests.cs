@@ -27,8 +27,11 @@ public class WeaponTests : GameTest
         return (T)Object.Instantiate(weapon, at, rotation);
     }
 
-    static Torpedo Torpedo(Vector3 at) => Launch<Torpedo>("Torpedo", at, Quaternion.identity,
-        t => (t.Explosion, t.TorpedoGUI, t.GUIcustomSkin) = (Explosion, EnemyTorpedo.TorpedoGUI, EnemyTorpedo.GUIcustomSkin));
+    static Torpedo Torpedo(Vector3 at) => Launch<Torpedo>("Torpedo", at, Quaternion.identity, t =>
+        {
+            t.gameObject.AddComponent<Rigidbody>();
+            (t.Explosion, t.TorpedoGUI, t.GUIcustomSkin) = (Explosion, EnemyTorpedo.TorpedoGUI, EnemyTorpedo.GUIcustomSkin);
+        });
 
     static Tomahawk Tomahawk(Vector3 at) => Launch<Tomahawk>("Tomahawk", at, Quaternion.identity,
         t => (t.Explosion, t.StrategyCam) = (Explosion, Find<LevelGenerator>().StrategyCamera));
@@ -87,6 +90,23 @@ public class WeaponTests : GameTest
         // The boosted hit sank the sub (1147 health), which released the lock.
         Assert.Null(NodeSystem.TorpedoTarget);
         Assert.True(Labelled("           No Target"));
+    }
+
+    [Fact]
+    public void PastItsStraightRunTheTorpedoBlowsUpOnAnIslandInItsWay()
+    {
+        Submarine();
+        var sub = LockOnASub();
+        float before = sub.Health;
+        var torpedo = Torpedo(sub.transform.position + new Vector3(0, 0, -200));
+        // Scenery as the cloner puts it out, its near side 40 on: reached after frame 140.
+        var island = (GameObject)Object.Instantiate(Find<LevelGenerator>().LevelSet01[0], torpedo.transform.position + new Vector3(0, 0, 60), Quaternion.identity);
+        island.tag = "combine";
+        island.SetActive(true);
+        RunWhile(() => torpedo, 400);
+        Assert.False(torpedo);
+        Assert.Equal(before, sub.Health);
+        Assert.Equal(1, Explosions);
     }
 
     [Fact]
