@@ -257,7 +257,7 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
 
         UnityEngine.GameObject[] antiObjects = null;
         antiObjects = UnityEngine.GameObject.FindGameObjectsWithTag("antitorpedo");
-        if (UnityScript.Lang.Extensions.get_length(antiObjects) > 0) {
+        if (antiObjects.Length > 0) {
             // Only the first object with the tag is considered, even if another is closer.
             this.TargetAntiTorpedo = antiObjects[0];
         }

@@ -1,8 +1,6 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using System;
-using UnityEngine;
 [Serializable]
 public class ServerCommunication : MonoBehaviour
 {

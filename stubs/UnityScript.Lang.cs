@@ -1,5 +1,5 @@
 // Stand-in for UnityScript.Lang, the runtime library Unity ships beside its engine: the
-// JavaScript-style Array and the length extension the scripts call.
+// JavaScript-style Array the scripts call.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -13,10 +13,5 @@ namespace UnityScript.Lang
         public object this[int index] { get => items[index]; set => items[index] = value; }
         public void push(object value) => items.Add(value);
         public void RemoveAt(int index) => items.RemoveAt(index);
-    }
-
-    public static class Extensions
-    {
-        public static int get_length(System.Array array) => array.Length;
     }
 }
