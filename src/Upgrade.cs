@@ -119,9 +119,8 @@ public class Upgrade : MonoBehaviour
 		int totalpt = PlayerPrefs.GetInt("total_upgrade_points");
 		int usermissions = PlayerPrefs.GetInt("user_missiondone");
 		
-		int birbum = PlayerPrefs.GetInt("upgradepoint");
-		string sendstring; 
-		sendstring = "AvaiableUpgrade[ " + birbum + " ] TotalPoints[ " + totalpt + " ] Missions[ " + usermissions + " ]";
+		int availablePoints = PlayerPrefs.GetInt("upgradepoint");
+		string sendstring = "AvaiableUpgrade[ " + availablePoints + " ] TotalPoints[ " + totalpt + " ] Missions[ " + usermissions + " ]";
 		 
 		// The summary is posted only when this stored flag equals 1.
 		if (PlayerPrefs.GetInt("177")== 1 ){
@@ -152,11 +151,9 @@ public class Upgrade : MonoBehaviour
 	public virtual void LoadSettings(){		
 		
 		
-		bool yes;
-	 	yes = true;
 		for (int i=0; i<50 ; i++){
 		
-			if (PlayerPrefs.HasKey(i.ToString() ) == yes){
+			if (PlayerPrefs.HasKey(i.ToString() )){
 				UpgradePoint[i] = PlayerPrefs.GetInt(i.ToString() );
 			} else {		
 					PlayerPrefs.SetInt(i.ToString(), 0 ); //first time start up
@@ -176,12 +173,10 @@ public class Upgrade : MonoBehaviour
 	/// </summary>
 	public virtual void  GetPointsSettings (){
 	 
-		bool yes;
-		yes = true;
 		totalPoint = 0;
 		// Slots 27..49 are never summed, so points in them are not refunded by the reset flow.
 		for (int i=0; i<27 ; i++){
-			if (PlayerPrefs.HasKey(i.ToString() ) == yes){
+			if (PlayerPrefs.HasKey(i.ToString() )){
 				UpgradePoint[i] = PlayerPrefs.GetInt(i.ToString() );
 				totalPoint+= UpgradePoint[i];
 			} else {
