@@ -209,7 +209,7 @@ using UnityScript.Lang;
         {
             // Any reply containing '<' is dropped, so a markup or error page leaves the text
             // empty.
-            Menu_MainText = ((WWW)www).text;
+            Menu_MainText = www.text;
             if (Menu_MainText.Contains("<"))
                 Menu_MainText = string.Empty;
         }
@@ -308,21 +308,21 @@ using UnityScript.Lang;
         string internettest = "http://tortezo.example/android/gameassets/onlinesettings.xml" + ptime;
         WWW xml = new WWW(internettest);
         yield return xml;
-        if (xml.isDone && xml.text != string.Empty && ((WWW)xml).error == null)
+        if (xml.isDone && xml.text != string.Empty && xml.error == null)
         {
             InternetConnection = true;
             PlayerPrefs.SetInt("177", 1);
             // Each '#'-separated piece is stored in order: "a#b" gives settings_0="a" and
             // settings_1="b". Keys with higher indices from an earlier, longer reply are not
             // cleared.
-            string[] strings = ((WWW)xml).text.Split("#"[0]);
+            string[] strings = xml.text.Split("#"[0]);
             for (int i = 0;i < strings.Length; i++)
                 PlayerPrefs.SetString("settings_" + i, strings[i]);
         }
 
         // A failed request sets the flag to 0; a reply that is empty but has no error changes
         // neither the flag nor the stored settings.
-        if (!string.IsNullOrEmpty(((WWW)xml).error))
+        if (!string.IsNullOrEmpty(xml.error))
         {
             InternetConnection = false;
             PlayerPrefs.SetInt("177", 0);
@@ -353,7 +353,7 @@ using UnityScript.Lang;
 	{
 		// The file name is looked up as a key through Get, so a name not present in keys resolves
 		// to an empty name.
-		FileStream file = File.Open(((Application.persistentDataPath) + ("/")) + (this.Get(((string)(fileName)))),FileMode.Create);
+		FileStream file = File.Open(Application.persistentDataPath + "/" + Get((string)fileName),FileMode.Create);
 		BinaryWriter write = new BinaryWriter(file);
 		write.Write(data);
 		write.Flush();
@@ -362,7 +362,7 @@ using UnityScript.Lang;
 	
 	public virtual void SaveTextToFile(string text,object fileName)
 	{
-		StreamWriter writer = new StreamWriter(((Application.persistentDataPath) + ("/")) + (fileName));
+		StreamWriter writer = new StreamWriter(Application.persistentDataPath + "/" + fileName);
 		writer.WriteLine(text);
 		writer.Close();
 	}
@@ -370,11 +370,11 @@ using UnityScript.Lang;
 	public virtual string Get(string key)
 	{
 		// keys and values are parallel lists; an entry's index must be the same in both.
-		for(int i = 0; (i < keys.length); i += 1)
+		for(int i = 0; i < keys.length; i++)
 		{
 			if(object.Equals(keys[i], key))
 			{
-				return (((string)(values[i])));
+				return (string)values[i];
 			}
 		}
 		// An empty string means the key is absent, so a stored empty value cannot be told apart
@@ -384,7 +384,7 @@ using UnityScript.Lang;
 	
 	public virtual void  Set(string key,string val)
 	{
-		for(int i = 0; (i < keys.length); i += 1)
+		for(int i = 0; i < keys.length; i++)
 		{
 			if(object.Equals(keys[i], key))
 			{
@@ -399,7 +399,7 @@ using UnityScript.Lang;
 	
 	public virtual  void Remove(string key)
 	{
-		for(int i = 0; (i < keys.length); i += 1)
+		for(int i = 0; i < keys.length; i++)
 		{
 			if(object.Equals(keys[i], key))
 			{
@@ -413,28 +413,28 @@ using UnityScript.Lang;
 	
 	public virtual  void Save(string fileName)
 	{
-		StreamWriter writer = new StreamWriter(((Application.dataPath) + ("/")) + (fileName));
-		for(int i = 0; (i < keys.length); i += 1)
+		StreamWriter writer = new StreamWriter(Application.dataPath + "/" + fileName);
+		for(int i = 0; i < keys.length; i++)
 		{
 			// One "key=value" line per entry, in insertion order.
-			writer.WriteLine(((((keys[i]) + ("=")) + (values[i]))));
+			writer.WriteLine(keys[i] + "=" + values[i]);
 		}
 		writer.Close();
 	}
 	
 	
 	public virtual void WriteFakeassetFile(){
-		StreamWriter writer = new StreamWriter(((Application.dataPath) + ("/fake_asset.xml")));
-		for(int i = 0; (i < 200); i += 1)
+		StreamWriter writer = new StreamWriter(Application.dataPath + "/fake_asset.xml");
+		for(int i = 0; i < 200; i++)
 		{
 			// Pads the number to four digits: 7 gives "c0007.jpg=c7", 42 gives "c0042.jpg=c42",
 			// 150 gives "c0150.jpg=c150".
-			if((i<10))
-				writer.WriteLine(((((("c000")+(i))+(".jpg=c"))+(i))));
-			else if((i<100))
-				writer.WriteLine(((((("c00")+(i))+(".jpg=c"))+(i))));
+			if(i<10)
+				writer.WriteLine("c000" + i + ".jpg=c" + i);
+			else if(i<100)
+				writer.WriteLine("c00" + i + ".jpg=c" + i);
 			else
-				writer.WriteLine(((((("c0")+(i))+(".jpg=c"))+(i))));
+				writer.WriteLine("c0" + i + ".jpg=c" + i);
 		}
 		writer.Close();
 	}
