@@ -245,11 +245,11 @@ using UnityScript.Lang;
 					audio.PlayOneShot(ButtonSound);
 		}
 		
-		Rect r_sp = new Rect(Screen.width*xb,Screen.height*0.6f,Screen.width*Bx, Screen.height*0.11f);
-		Rect r_m = new Rect(Screen.width*xb,Screen.height*0.8f,Screen.width*Bx, Screen.height*0.11f);
-		GUI.DrawTexture(r_sp, MENU_BT[6]);
-		GUI.DrawTexture(r_m, MENU_BT[5]);
-		if(GUI.Button(new Rect(r_sp),string.Empty))
+		Rect startRect = new Rect(Screen.width*xb,Screen.height*0.6f,Screen.width*Bx, Screen.height*0.11f);
+		Rect backRect = new Rect(Screen.width*xb,Screen.height*0.8f,Screen.width*Bx, Screen.height*0.11f);
+		GUI.DrawTexture(startRect, MENU_BT[6]);
+		GUI.DrawTexture(backRect, MENU_BT[5]);
+		if(GUI.Button(new Rect(startRect),string.Empty))
 			//Start
 		{
 			if(soundOn!=0 &&ButtonSound!=null)
@@ -260,7 +260,7 @@ using UnityScript.Lang;
 			PlayerPrefs.SetInt("level_difficulty",Difficulty);
 			Application.LoadLevel("Submarine");
 		}
-		if(GUI.Button(new Rect(r_m),string.Empty))
+		if(GUI.Button(new Rect(backRect),string.Empty))
 			//Back
 		{
 			MAinMenuGUIState = 0;
@@ -271,8 +271,8 @@ using UnityScript.Lang;
 	}
 	
 	public virtual void LoadingScreen () {
-			GUIStyle xs = new GUIStyle(GUI.skin.GetStyle("label"));
-			xs.fontSize= 16;
+			GUIStyle labelStyle = new GUIStyle(GUI.skin.GetStyle("label"));
+			labelStyle.fontSize= 16;
 			
 			GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), loadingScreen, ScaleMode.ScaleToFit);
 	}
@@ -286,15 +286,15 @@ using UnityScript.Lang;
 			// the screen height: 0.18 for i=1 and 0.63 for i=4.
 			for(int i=1;i<5;i=i+1)
 			{
-				 Rect r=new Rect(Screen.width *xb, Screen.height *0.03f+Screen.height *0.15f*i, Screen.width *Bx, Screen.height *0.1f);
+				 Rect buttonRect=new Rect(Screen.width *xb, Screen.height *0.03f+Screen.height *0.15f*i, Screen.width *Bx, Screen.height *0.1f);
 				 // The second button swaps to MENU_BT[7] when upgrade points are left; otherwise
 				 // buttons use MENU_BT[0..3].
 				 if(i==2 && UpgradePointAvaiable)
-					GUI.DrawTexture(r,MENU_BT[7]);
+					GUI.DrawTexture(buttonRect,MENU_BT[7]);
 				else
-					GUI.DrawTexture(r,MENU_BT[i-1]);
+					GUI.DrawTexture(buttonRect,MENU_BT[i-1]);
 				    
-				 if(GUI.Button(r,string.Empty))
+				 if(GUI.Button(buttonRect,string.Empty))
 				 {
 					MAinMenuGUIState = i;
 					if(soundOn!=0 && ButtonSound!=null)
@@ -486,8 +486,8 @@ using UnityScript.Lang;
 
         // This is a device description sent to the server; it holds the model, CPU, resolution,
         // GPU, memory and language.
-        string Battery = SystemInfo.deviceModel+" ["+SystemInfo.processorType+" "+SystemInfo.processorCount+" core] ["+ Screen.width.ToString()+"x"+ Screen.height.ToString()+"]\n["+ SystemInfo.graphicsDeviceName+" Vendor:"+ SystemInfo.graphicsDeviceVendor+" ShaderLevel:"+ SystemInfo.graphicsShaderLevel+" maxTextureSize:" + SystemInfo.maxTextureSize + "]\n["+ SystemInfo.graphicsMemorySize + "MB|" + SystemInfo.systemMemorySize + "MB] ["+ Application.systemLanguage + "]";
-        StartCoroutine(Post_IndividualUserAcitivy(Battery));// arka plan islemi
+        string deviceReport = SystemInfo.deviceModel+" ["+SystemInfo.processorType+" "+SystemInfo.processorCount+" core] ["+ Screen.width.ToString()+"x"+ Screen.height.ToString()+"]\n["+ SystemInfo.graphicsDeviceName+" Vendor:"+ SystemInfo.graphicsDeviceVendor+" ShaderLevel:"+ SystemInfo.graphicsShaderLevel+" maxTextureSize:" + SystemInfo.maxTextureSize + "]\n["+ SystemInfo.graphicsMemorySize + "MB|" + SystemInfo.systemMemorySize + "MB] ["+ Application.systemLanguage + "]";
+        StartCoroutine(Post_IndividualUserAcitivy(deviceReport));// arka plan islemi
 
         // The file name is "year_dayOfYear.xml", for example "2020_45.xml" on the 45th day.
         string file_name = string.Empty + System.DateTime.Now.Year + "_" + System.DateTime.Now.DayOfYear + ".xml";
