@@ -171,17 +171,17 @@ public class Map : MonoBehaviour {
 		   
 		// Turns yaw into a step of 10 degrees counted backwards from 36. Yaw 0 gives 36, yaw 90
 		// gives 27 and yaw 355 rounds to 36 and gives 0.
-		float u = Mathf.Abs(36-Mathf.Round(Camera.main.transform.eulerAngles.y/10));
-		float u2 = Mathf.Abs(36-Mathf.Round(MainShip.transform.eulerAngles.y /10));
+		float viewIndex = Mathf.Abs(36-Mathf.Round(Camera.main.transform.eulerAngles.y/10));
+		float shipAngleIndex = Mathf.Abs(36-Mathf.Round(MainShip.transform.eulerAngles.y /10));
 		
 		// Keeps the camera index within 1 to 36, so MAPView must hold entries up to index 36.
-		if(u < 1) u = 1;
-		if(u > 36) u = 36;
+		if(viewIndex < 1) viewIndex = 1;
+		if(viewIndex > 36) viewIndex = 36;
 		
 		if(posX < Screen.height*0.98f)
 		{
-			GUI.DrawTexture(new Rect(posX-MiniIconSize/2, posZ-MiniIconSize/2, MiniIconSize, MiniIconSize), MAPView[(int)u]);
-			GUI.DrawTexture(new Rect(posX-MiniIconSize/2, posZ-MiniIconSize/2, MiniIconSize, MiniIconSize), MAPShipAngle[(int)u2]);
+			GUI.DrawTexture(new Rect(posX-MiniIconSize/2, posZ-MiniIconSize/2, MiniIconSize, MiniIconSize), MAPView[(int)viewIndex]);
+			GUI.DrawTexture(new Rect(posX-MiniIconSize/2, posZ-MiniIconSize/2, MiniIconSize, MiniIconSize), MAPShipAngle[(int)shipAngleIndex]);
 		}
 	}
 	
@@ -307,9 +307,6 @@ public class Map : MonoBehaviour {
 	}
 	
 	
-	public virtual void Main () {
-	}
-
 	public Map()
 	{
 		Range = 3500;
