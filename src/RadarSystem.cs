@@ -92,7 +92,7 @@ public class RadarSystem : MonoBehaviour
 		
 		RaycastHit hit;
 		
-		if (Physics.Raycast(transform.position, offset.gameObject.transform.forward, out hit, max_dist) )
+		if (Physics.Raycast(transform.position, offset.transform.forward, out hit, max_dist) )
 		{
 			// World distance is scaled by 1/30 into the marker's local space, e.g. a hit at 300
 			// sets local z to 10.
@@ -125,7 +125,7 @@ public class RadarSystem : MonoBehaviour
 			
 			RaycastHit hit;
 			
-			if ( Physics.Raycast(transform.position, offset.gameObject.transform.forward, out hit, max_dist) )
+			if ( Physics.Raycast(transform.position, offset.transform.forward, out hit, max_dist) )
 			{
 				distance = hit.distance / 30;
 			
