@@ -219,15 +219,15 @@ public class LevelGenerator : MonoBehaviour {
 
 				Object_Clones[i3].renderer.enabled=true;
 				// The "combine" tag is what GetCurrentDrawCalls counts.
-				Object_Clones[i3].gameObject.tag="combine";
-				Object_Clones[i3].gameObject.SetActive(true);
+				Object_Clones[i3].tag="combine";
+				Object_Clones[i3].SetActive(true);
 				Object_Clones[i3].AddComponent("OnBecameVisible_Swicher");
 
 			}
 
 	} else {
 
-				if (Object_Clones[i3] != null) {Object_Clones[i3].gameObject.SetActive(false); Destroy(Object_Clones[i3]); Object_Clones[i3] = null;}
+				if (Object_Clones[i3] != null) {Object_Clones[i3].SetActive(false); Destroy(Object_Clones[i3]); Object_Clones[i3] = null;}
 
 	}
 
@@ -251,13 +251,13 @@ public class LevelGenerator : MonoBehaviour {
 					
 					Structure_Clones[i3] = Instantiate(StructureSet01[Structure_ID[i3]], Structure_Positions[i3], Quaternion.identity) as GameObject;
 					Structure_Clones[i3].transform.eulerAngles = Structure_Clones[i3].transform.rotation.eulerAngles + new Vector3(0, Structure_RotationY[i3], 0);
-					Structure_Clones[i3].gameObject.SetActive(true);}
+					Structure_Clones[i3].SetActive(true);}
 				
 				
 				
 			} else {
 				
-				if (Structure_Clones[i3] != null) {Structure_Clones[i3].gameObject.SetActive(false); Destroy(Structure_Clones[i3]); Structure_Clones[i3] = null;}
+				if (Structure_Clones[i3] != null) {Structure_Clones[i3].SetActive(false); Destroy(Structure_Clones[i3]); Structure_Clones[i3] = null;}
 				
 			}
 			
@@ -270,9 +270,7 @@ public class LevelGenerator : MonoBehaviour {
 	//cargo tarczownik
 	public virtual void CargoSwicher () {
 		
-		GameObject[] cargo1 = null;
-		
-		cargo1 = GameObject.FindGameObjectsWithTag("cargo"); 
+		GameObject[] cargo1 = GameObject.FindGameObjectsWithTag("cargo"); 
 		bool check = false;
 		float calc = 0f;
 
@@ -303,7 +301,6 @@ public class LevelGenerator : MonoBehaviour {
 
 	public virtual void EnemyActivator() {
 
-		bool status = true;
 		float dist = 0;
 		int i=0;
 
@@ -321,7 +318,7 @@ public class LevelGenerator : MonoBehaviour {
 							if (dist < 1000) {
 							if (!enemy_uboat[i].active) enemy_uboat[i].SetActive(true);
 							} else {
-							if (enemy_uboat[i].active == status) enemy_uboat[i].SetActive(false);
+							if (enemy_uboat[i].active) enemy_uboat[i].SetActive(false);
 				}
 			}	else 	enemy_uboat[i] = null;
 
@@ -336,7 +333,7 @@ public class LevelGenerator : MonoBehaviour {
 				if (dist < 1000) {
 					if (!enemy_apache[i].active) enemy_apache[i].SetActive(true);
 				} else {
-					if (enemy_apache[i].active == status) enemy_apache[i].SetActive(false);
+					if (enemy_apache[i].active) enemy_apache[i].SetActive(false);
 				}
 			}	else 	enemy_apache[i] = null;
 			
@@ -407,10 +404,10 @@ public class LevelGenerator : MonoBehaviour {
 
 	public virtual void GetCurrentDrawCalls(){
 		TotalDrawCalls=0;
-		GameObject[] comb = GameObject.FindGameObjectsWithTag("combine");
+		GameObject[] combined = GameObject.FindGameObjectsWithTag("combine");
 		// Only active "combine" objects with a Renderer count, so this is the number of visible
 		// scenery clones.
-		foreach (GameObject ua in comb) 	if ((ua.gameObject.active) && ua.gameObject.GetComponent(typeof(Renderer)) != null) TotalDrawCalls=TotalDrawCalls+1;
+		foreach (GameObject clone in combined) 	if (clone.active && clone.GetComponent(typeof(Renderer)) != null) TotalDrawCalls=TotalDrawCalls+1;
 		NodeSystem.TotalVisibleObjects=TotalDrawCalls;}
 	private int TotalDrawCalls;
 
