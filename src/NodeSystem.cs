@@ -333,13 +333,11 @@ public class NodeSystem : MonoBehaviour
     // LoadSettings
     public virtual void LoadSettings()
     {
-        bool bool_prefs = true;
-        int i = new int();
-        for (i = 0; i < 50; ++i)
+        for (int i = 0; i < 50; ++i)
         {
             // Upgrade levels are stored under keys "0" to "49". Any missing key is written as 0 so
             // it exists from then on.
-            if (PlayerPrefs.HasKey(i.ToString()) == bool_prefs)
+            if (PlayerPrefs.HasKey(i.ToString()))
             {
                 UpgradePoint[i] = PlayerPrefs.GetInt(i.ToString());
             }
@@ -353,25 +351,21 @@ public class NodeSystem : MonoBehaviour
     // GetUserLevel
     public virtual int GetUserLevel()
     {
-        bool bool_prefs = true;
-        int i = new int();
-        int t = 0;
-        int n = new int();
+        int total = 0;
         // Adds up the saved levels for keys "0" to "24" only. For example, levels 2, 3 and 1 give
         // a user level of 6.
-        for (i = 0; i < 25; ++i)
+        for (int i = 0; i < 25; ++i)
         {
-            if (PlayerPrefs.HasKey(i.ToString()) == bool_prefs)
+            if (PlayerPrefs.HasKey(i.ToString()))
             {
-                n = PlayerPrefs.GetInt(i.ToString());
-                t = t + n;
+                total = total + PlayerPrefs.GetInt(i.ToString());
             }
             else
             {
                 PlayerPrefs.SetInt(i.ToString(), 0);
             }
         }
-        return t;
+        return total;
     }
     
     // Start
@@ -390,7 +384,7 @@ public class NodeSystem : MonoBehaviour
         StartCoroutine_Auto(FechingOnlineMessages());
         // i is still 0 here, so the saved kill count is reset right after the statistics message
         // is built from it.
-        PlayerPrefs.SetInt("user_kills", ((int)(i)));
+        PlayerPrefs.SetInt("user_kills", i);
     }
     
     // Update
@@ -472,8 +466,8 @@ public class NodeSystem : MonoBehaviour
         var duration = Time.timeSinceLevelLoad;
         // For example, 125.7 seconds gives m = 2 and s = 5, shown as "02:05". Minutes keep growing
         // past 59.
-        var m = ((int)(duration / 60)); 
-        var s = (((int)(duration)) % 60);
+        var m = (int)(duration / 60); 
+        var s = (int)duration % 60;
         TimerMin = m;
         TimerText = String.Format("{0:00}:{1:00}", m, s);
     }
@@ -492,7 +486,7 @@ public class NodeSystem : MonoBehaviour
         TorpedoRange = 1800 + (UpgradePoint[6] * 400);
         // Truncated after scaling, so only every second level adds one: level 3 gives (int)10.5 =
         // 10.
-        TorpedoSpeed = ((int)(9 + (UpgradePoint[7] * 0.5f)));
+        TorpedoSpeed = (int)(9 + (UpgradePoint[7] * 0.5f));
         TorpedoDamage = 700 + (UpgradePoint[8] * 220);
         TorpedoMaxAmount = 19 + (UpgradePoint[9] * 5);
         Ship_MaxPropulsion = 35 + (UpgradePoint[10] * 2.5f);
@@ -526,7 +520,7 @@ public class NodeSystem : MonoBehaviour
     {
         // Eases the drawn position toward the target by about twice the frame time per frame. It
         // is cast to int on every step, so small remaining distances can stop short of the target.
-        InfoBoxYPosTarget = ((int)(Mathf.Lerp(InfoBoxYPosTarget, InfoBoxYPos, (Time.deltaTime * 2))));
+        InfoBoxYPosTarget = (int)Mathf.Lerp(InfoBoxYPosTarget, InfoBoxYPos, Time.deltaTime * 2);
         GUI.DrawTexture(new Rect(Screen.width * .3f, InfoBoxYPosTarget, Screen.width * .4f, Screen.width * .2f), InfoBox_Background);
         if (InfoBox)
         {
@@ -540,13 +534,13 @@ public class NodeSystem : MonoBehaviour
             InfoBox = false;
             // Parks the box above the top edge, at -55% of the screen height, which is fully
             // off-screen.
-            InfoBoxYPos = ((int)(-(Screen.height * 0.55f)));
+            InfoBoxYPos = (int)(-(Screen.height * 0.55f));
         }
         // An invisible button laid over the box, so a tap anywhere on it dismisses the box.
         if (GUI.Button(new Rect(Screen.width * .3f, InfoBoxYPosTarget, Screen.width * .4f, Screen.width * .2f), ""))
         {
             InfoBox = false;
-            InfoBoxYPos = ((int)(-(Screen.height * 0.55f)));
+            InfoBoxYPos = (int)(-(Screen.height * 0.55f));
         }
         GUI.Label(new Rect(Screen.width * .32f, InfoBoxYPosTarget + (Screen.height * .01f), Screen.width * 0.36f, Screen.height * .1f), InfoBox_Header);
         GUI.Label(new Rect(Screen.width * .32f, InfoBoxYPosTarget + (Screen.height * .08f), Screen.width * .36f, Screen.height * .2f), InfoBox_Text);	
@@ -555,12 +549,12 @@ public class NodeSystem : MonoBehaviour
         {
             InfoBoxYPos = 0;
         }else{
-            InfoBoxYPos = ((int)(-(Screen.height * 0.55f)));
+            InfoBoxYPos = (int)(-(Screen.height * 0.55f));
         }
         
         // The text is cleared only once the parking position is set, because the box is then
         // heading off-screen.
-        if(!(InfoBoxYPos >= -((Screen.height * 0.5f))))
+        if(!(InfoBoxYPos >= -(Screen.height * 0.5f)))
         {
             InfoBox_Header = "";
             InfoBox_Text = "";
@@ -632,7 +626,7 @@ public class NodeSystem : MonoBehaviour
         string url = "file://" + Application.persistentDataPath + "/" + texture_name + "";
         WWW www1 = new WWW(url);
         yield return www1;
-        @object.renderer.material.mainTexture =((Texture)(www1.texture));
+        @object.renderer.material.mainTexture = www1.texture;
     }
     
 
@@ -664,8 +658,7 @@ public class NodeSystem : MonoBehaviour
                     if(ToolTippPage > (ToolTippTextures.Length - 1))
                     { 
                         LowQualitySettingsTooltipScreen = false;
-                        var i = PlayerPrefs.GetInt("lqs") +1;
-                        PlayerPrefs.SetInt("lqs",i);
+                        PlayerPrefs.SetInt("lqs", PlayerPrefs.GetInt("lqs") + 1);
                     }
                 }
             }
@@ -751,24 +744,22 @@ public class NodeSystem : MonoBehaviour
     {	
         Load("assets.xml");
         print("----------ListAllMaterial()----------");
-        GameObject[] allObjects = ((GameObject[])(FindObjectsOfType(typeof(GameObject))));
+        GameObject[] allObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));
         foreach(GameObject go in allObjects)
         {		
-            if (((Renderer)go.GetComponent(typeof(Renderer))))
+            if ((Renderer)go.GetComponent(typeof(Renderer)))
             {	
                 // Every key whose value text appears inside the material name starts its own
                 // texture load, so several matches on one material all load and the last one to
                 // finish wins.
-                for (int i = 0; (i < values.length); i++)
+                for (int i = 0; i < values.length; i++)
                 {
-                    string _objectname = null;
-                    string _filename = null;
-                    _objectname = go.renderer.material.name;
-                    _filename = ((string)(values[i])).ToString();									
+                    string _objectname = go.renderer.material.name;
+                    string _filename = ((string)values[i]).ToString();									
                     if (_objectname.Contains(_filename))
                     {
                         print("CHANGE " + go.renderer.material.name);
-                        StartCoroutine(AddTextureToMaterial(go.renderer.material, ((string)(keys[i])).ToString()));
+                        StartCoroutine(AddTextureToMaterial(go.renderer.material, ((string)keys[i]).ToString()));
                     }
                 }
             }
@@ -791,7 +782,7 @@ public class NodeSystem : MonoBehaviour
     public virtual void Set(string key, string val)
     {
         int _i = 0;
-        while ((_i < keys.length))
+        while (_i < keys.length)
         {
             // Updates the value of an existing key instead of adding a duplicate, so in a loaded
             // file the last line for a key wins.
@@ -800,7 +791,7 @@ public class NodeSystem : MonoBehaviour
                 values[_i] = val;
                 return;
             }
-            _i = (_i + 1);
+            _i = _i + 1;
         }
         keys.push(key);
         values.push(val);
@@ -818,14 +809,14 @@ public class NodeSystem : MonoBehaviour
             _split = 0;
             StreamReader sr = new StreamReader(Application.persistentDataPath + "/" + fileName);
             _str = sr.ReadLine();
-            while ((_str != null))
+            while (_str != null)
             {
                 _split = _str.IndexOf("=");
                 // Only lines with "=" after at least one character are used. The value keeps
                 // everything after the first "=", including any further "=".
-                if ((_split > 0))
+                if (_split > 0)
                 {
-                    Set(_str.Substring(0, _split), _str.Substring((_split + 1)));
+                    Set(_str.Substring(0, _split), _str.Substring(_split + 1));
                 }
                 _str = sr.ReadLine();
             }
@@ -837,10 +828,5 @@ public class NodeSystem : MonoBehaviour
         {
             Sysinfo = "Database.Load failed: " + Application.dataPath + "/" + fileName;
         }
-    }
-
-    // Main
-    public virtual void Main()
-    {
     }
 }
