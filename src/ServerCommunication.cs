@@ -36,12 +36,12 @@ public class ServerCommunication : MonoBehaviour
     public virtual void Update()
     {
 
-    if ((log_enabled) && !String.IsNullOrEmpty(Message))
+    if (log_enabled && !String.IsNullOrEmpty(Message))
     {
 
         // The file name keys each message by day and year, e.g. day 45 of 2024 gives
         // "45_2024.xml", so messages from one day share a name.
-        string file_name = String.Empty + DateTime.Now.DayOfYear + "_" + DateTime.Now.Year + (".xml");
+        string file_name = String.Empty + DateTime.Now.DayOfYear + "_" + DateTime.Now.Year + ".xml";
       
         if (log_enabled_individualActivity) StartCoroutine(Post_IndividualUserAcitivy(Message));
 
@@ -71,7 +71,7 @@ public class ServerCommunication : MonoBehaviour
     {
 
     // The per-player record name is built from the stored user ID.
-    string IDFile = ("ID" + PlayerPrefs.GetString("user_ID") + (".xml"));
+    string IDFile = "ID" + PlayerPrefs.GetString("user_ID") + ".xml";
 
     string PHP_File_Link = "http://stats.example/android/gameassets/unique/write.php";
 
@@ -81,11 +81,6 @@ public class ServerCommunication : MonoBehaviour
 
     yield return www;
     new WaitForSeconds(50);
-
-    }
-
-    public virtual void Main()
-    {
 
     }
 
