@@ -26,7 +26,7 @@ public class MissionControll : MonoBehaviour {
 	/// Use This To Do Not Generate Missions Near to Level Components
 	public virtual bool CheckLevelComponentDistance (int distance, Vector3 newpos) {
 		
-		bool ch = true;
+		bool isClear = true;
 		LevelGenerator generator = (LevelGenerator)levelGenerator.GetComponent(typeof(LevelGenerator));
 		int Size = generator.Object_Positions.Length-1;
 		int Size2 = LevelGenerator.Structure_Positions.Length-1;
@@ -35,7 +35,7 @@ public class MissionControll : MonoBehaviour {
 		{	
 			if(Vector3.Distance(generator.Object_Positions[i], newpos) < distance)
 			{
-				ch = false;
+				isClear = false;
 				break;
 			}
 		}
@@ -44,12 +44,12 @@ public class MissionControll : MonoBehaviour {
 		{	
 			if(Vector3.Distance(LevelGenerator.Structure_Positions[j], newpos) < distance)
 			{
-				ch = false;
+				isClear = false;
 				break;
 			}
 		}
 		
-		return ch;
+		return isClear;
 	}
 	
 	public virtual void GenerateMission () {
@@ -68,7 +68,7 @@ public class MissionControll : MonoBehaviour {
 				Position = transform.position+new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
 			
 			// Picks a mission prefab at random; Mission_Types must not be empty.
-			GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, (Mission_Types.Length))], Position, Quaternion.identity);
+			GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, Mission_Types.Length)], Position, Quaternion.identity);
 			MissionObject.SetActive(true);
 			MissionObject.transform.position = Position;
 		}
@@ -87,7 +87,7 @@ public class MissionControll : MonoBehaviour {
 		while(Mathf.Abs(Vector3.Distance(Position, new Vector3(0, 0, 0))) < 400 || !CheckLevelComponentDistance(80, Position))
 			Position = transform.position+new Vector3(Random.Range(MapSize, -MapSize), 0, Random.Range(MapSize, -MapSize));
 		
-		GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, (Mission_Types.Length))], Position, Quaternion.identity);
+		GameObject MissionObject = (GameObject)Instantiate(Mission_Types[Random.Range(0, Mission_Types.Length)], Position, Quaternion.identity);
 		MissionObject.SetActive(true);
 		MissionObject.transform.position = Position;
 		
@@ -137,8 +137,8 @@ public class MissionControll : MonoBehaviour {
 				
 				// The reward is stored twice: added to the running total and saved as the current
 				// spendable points.
-				int UPP = PlayerPrefs.GetInt("total_upgrade_points")+2;
-		        PlayerPrefs.SetInt("total_upgrade_points", UPP);
+				int totalUpgradePoints = PlayerPrefs.GetInt("total_upgrade_points")+2;
+		        PlayerPrefs.SetInt("total_upgrade_points", totalUpgradePoints);
 		        
 				NodeSystem.InfoBox = true;
 				NodeSystem.InfoBox_Header = "You are accomplished  all map mission!";
@@ -304,8 +304,5 @@ public class MissionControll : MonoBehaviour {
 			if(FinalSound != null)
 				audio.PlayOneShot(FinalSound, 0.6f);
 		}
-	}
-	
-	public virtual void Main () {
 	}
 }
