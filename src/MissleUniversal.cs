@@ -10,9 +10,6 @@ public class MissleUniversal : MonoBehaviour
 	public bool friendly;
 	public GameObject dropitem;
 	
-	public MissleUniversal()
-	{
-	}
 	
 	
 
@@ -38,12 +35,9 @@ public class MissleUniversal : MonoBehaviour
 			if (Explosion != null)
 			{
 				waterexplosion = Instantiate(Explosion, transform.position, Quaternion.identity) as GameObject;
-				waterexplosion.gameObject.SetActive(true);
+				waterexplosion.SetActive(true);
 			}
 			Destroy(gameObject);
-		}
-		else
-		{
 		}
 		if (friendly)
 		{
@@ -51,12 +45,6 @@ public class MissleUniversal : MonoBehaviour
 			{
 				Destroy(gameObject);
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 		// The hit radius is 10 units; the shield blocks damage but not the explosion.
 		if (distance < 10)
@@ -73,33 +61,19 @@ public class MissleUniversal : MonoBehaviour
 				// the hit.
 				if (Explosion != null)
 				{
-					GameObject myNeWEXplosion;
-					myNeWEXplosion = Instantiate(Explosion, transform.position, Quaternion.identity) as GameObject;
-					myNeWEXplosion.gameObject.SetActive(true);
+					GameObject explosion = Instantiate(Explosion, transform.position, Quaternion.identity) as GameObject;
+					explosion.SetActive(true);
 					Destroy(gameObject);
 				}
-				else
-				{
-				}
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 		transform.Translate(Vector3.forward * Time.deltaTime * 78);
 		Vector3 targetpos;
 		targetpos = TargetObject.transform.position;
-		Quaternion n;
-		n = Quaternion.LookRotation(new Vector3(targetpos.x, targetpos.y, targetpos.z) - transform.position);
-		transform.rotation = Quaternion.Slerp(transform.rotation, n, Time.deltaTime * 4);
+		Quaternion lookRotation = Quaternion.LookRotation(new Vector3(targetpos.x, targetpos.y, targetpos.z) - transform.position);
+		transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 4);
 	}
 	
 	
 	
-	public virtual void Main()
-	{
-	}
 }
