@@ -12,9 +12,6 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 	public int missiontimer = 0;
 	public bool missionDone = false;
 	public UnityEngine.GameObject[] ConvoyElements;
-	public AircraftCarrier() 
-	{
-	}
 	public virtual void Start()
 	{
 		ConvoyCloner();
@@ -73,7 +70,7 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 		NodeSystem.InfoBox_Header = "Aircraft carrier convoy destroyed!";
 		NodeSystem.InfoBox_Text = (((("You earned +1 Upgrade point! You are done whit " + NodeSystem.MissionsDone) + " / ") + NodeSystem.TotalMission) + " mission.");
 		MissionControll.MissionCompletted = true;
-		UnityEngine.Object.Destroy((UnityEngine.Object)(this.gameObject));
+		Destroy(gameObject);
 	}
 	public virtual void ConvoyCloner()
 	{
@@ -126,10 +123,6 @@ public class AircraftCarrier : UnityEngine.MonoBehaviour
 			}
 			
 		}
-		
-	}
-	public virtual void Main()
-	{
 		
 	}
 }

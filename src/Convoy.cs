@@ -11,9 +11,6 @@ public class Convoy : UnityEngine.MonoBehaviour
 	public int missiontimer = 0;
 	public bool missionDone = false;
 	public UnityEngine.GameObject[] ConvoyElements;
-	public Convoy() 
-	{
-	}
 	public virtual void Start()
 	{
 		ConvoyCloner();
@@ -81,7 +78,7 @@ public class Convoy : UnityEngine.MonoBehaviour
 		
 		// Destroying the whole GameObject also ends the per-frame check.
 		MissionControll.MissionCompletted = true;
-		UnityEngine.Object.Destroy((UnityEngine.Object)(this.gameObject));
+		Destroy(gameObject);
 	}
 	public virtual void ConvoyCloner()
 	{
@@ -110,10 +107,6 @@ public class Convoy : UnityEngine.MonoBehaviour
 			((VesselController)enemyObj.GetComponent(typeof(VesselController))).Convoy = true;
 			((VesselController)enemyObj.GetComponent(typeof(VesselController))).EnemyCLASS = (int)classRatio;
 		}
-		
-	}
-	public virtual void Main()
-	{
 		
 	}
 }

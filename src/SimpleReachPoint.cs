@@ -8,9 +8,6 @@ public class SimpleReachPoint : UnityEngine.MonoBehaviour
 {
 	public UnityEngine.GameObject DropItem;
 	public UnityEngine.GameObject Uboat;
-	public SimpleReachPoint() 
-	{
-	}
 	public virtual void Start()
 	{
 		EnemyCloner();
@@ -57,7 +54,7 @@ public class SimpleReachPoint : UnityEngine.MonoBehaviour
 		
 		MissionControll.MissionCompletted = true;
 		gameObject.tag = "Untagged";
-		UnityEngine.Object.Destroy((UnityEngine.Object)(this.gameObject));
+		Destroy(gameObject);
 	}
 	public virtual void EnemyCloner()
 	{
@@ -80,10 +77,6 @@ public class SimpleReachPoint : UnityEngine.MonoBehaviour
 			((Enemy_Uboat)enemyObj.GetComponent(typeof(Enemy_Uboat))).EnemyCLASS = (int)classRatio;
 			((Enemy_Uboat)enemyObj.GetComponent(typeof(Enemy_Uboat))).Stationary = true;
 		}
-		
-	}
-	public virtual void Main()
-	{
 		
 	}
 }

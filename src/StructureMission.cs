@@ -21,9 +21,6 @@ public class StructureMission : UnityEngine.MonoBehaviour
 	public int missiontimer = 0;
 	public bool missionDone = false;
 	public UnityEngine.GameObject VisualObject;
-	public StructureMission() 
-	{
-	}
 	public virtual void Start()
 	{
 		// Spawning happens before the platform is moved to y 0. Launchers and warships use y 0
@@ -213,10 +210,6 @@ public class StructureMission : UnityEngine.MonoBehaviour
 		// Only this component is destroyed, so the platform stays in the scene, retagged "trade".
 		// Its Update check goes with it, so completion cannot fire twice.
 		gameObject.tag = "trade";
-		UnityEngine.Object.Destroy((UnityEngine.Object)(this));
-	}
-	public virtual void Main()
-	{
-		
+		Destroy(this);
 	}
 }
