@@ -134,8 +134,6 @@ public class StructureMission : UnityEngine.MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		// Holds true, so the else branch below hides VisualObject only while it is shown.
-		bool VisableFalse = true;
 		if(!(missionDone)) 
 		{
 			missiontimer++;
@@ -154,7 +152,7 @@ public class StructureMission : UnityEngine.MonoBehaviour
 				}
 				
 			}
-			else if(VisualObject.active == VisableFalse) 
+			else if(VisualObject.active) 
 			{
 				VisualObject.SetActive(false);
 			}
