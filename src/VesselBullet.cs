@@ -52,10 +52,9 @@ public class VesselBullet : MonoBehaviour
 
     public virtual  void Expolsion()
     {
-       GameObject a ;
-       a = (GameObject)Instantiate(ExplodeObject, transform.position , Quaternion.identity);
-       a.SetActive(true);
-       a.transform.localScale = new Vector3(3,3,3);
+       GameObject explosion = (GameObject)Instantiate(ExplodeObject, transform.position , Quaternion.identity);
+       explosion.SetActive(true);
+       explosion.transform.localScale = new Vector3(3,3,3);
        Destroy(gameObject);
     }
     
