@@ -9,9 +9,6 @@ public class MissleUniversal : MonoBehaviour
 	public bool exploded;
 	public bool friendly;
 	public GameObject dropitem;
-	
-	
-	
 
 	// Use this for initialization
 	public virtual void Start ()
@@ -73,7 +70,4 @@ public class MissleUniversal : MonoBehaviour
 		Quaternion lookRotation = Quaternion.LookRotation(new Vector3(targetpos.x, targetpos.y, targetpos.z) - transform.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 4);
 	}
-	
-	
-	
 }
