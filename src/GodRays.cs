@@ -33,33 +33,12 @@ public class GodRays : MonoBehaviour
 	public virtual void Update ()
 	{
 		
-		float temp_float1;
 		// Follows the main ship horizontally and pins the rays to sea level (y = 0).
-		temp_float1 = MainShip.transform.position.x;
-		Vector3 temp_Transform1;
-		temp_Transform1 = transform.position;
-		float temp_float2;
-		temp_Transform1.x = temp_float2 = temp_float1;
-		Vector3 temp_Transform2;
-		transform.position = temp_Transform2 = temp_Transform1;
-		
-		float temp_float3;
-		temp_float3 = MainShip.transform.position.z;
-		Vector3 temp_Transform3;
-		temp_Transform3 = transform.position;
-		float temp_float4;
-		temp_Transform3.z = temp_float4 = temp_float3;
-		Vector3 temp_Transform4;
-		transform.position = temp_Transform4 = temp_Transform3;
-		
-		int temp_int1;
-		temp_int1 = 0;
-		Vector3 temp_Transform5;
-		temp_Transform5 = transform.position;
-		float temp_float5;
-		temp_Transform5.y = temp_float5 = temp_int1;
-		Vector3 temp_Transform6;
-		transform.position = temp_Transform6 = temp_Transform5;
+		Vector3 position = transform.position;
+		position.x = MainShip.transform.position.x;
+		position.z = MainShip.transform.position.z;
+		position.y = 0;
+		transform.position = position;
 		
 		// Animates only when HighGraphicQuality is below 3; otherwise the material keeps its last
 		// frame.

@@ -104,7 +104,6 @@ public class ItemCollectBoat : MonoBehaviour
 			{
 				collider.enabled = false;
 			}
-			int i;
 			if (Target != null)
 			{
 				Vector3 t;
@@ -141,13 +140,9 @@ public class ItemCollectBoat : MonoBehaviour
 				speed = 8;
 			}
 			base.transform.Translate(Vector3.forward * Time.deltaTime * speed);
-			i = 0;
-			Vector3 temp_Transform1;
-			temp_Transform1 = base.transform.position;
-			float temp_float1;
-			temp_Transform1.y = temp_float1 = i;
-			Vector3 temp_Transform2;
-			base.transform.position = temp_Transform2 = temp_Transform1;
+			Vector3 position = base.transform.position;
+			position.y = 0;
+			base.transform.position = position;
 		}
 		else
 		{

@@ -48,32 +48,11 @@ public class JetPlane : MonoBehaviour
 		// Spawns at a random point in a 5000 by 5000 area at height 35; the first waypoint has
 		// height 30.
 		NewPosition = new Vector3((float)Random.Range(- 2500, 2500), (float)30, (float)Random.Range(- 2500, 2500));
-		float temp_float1;
-		temp_float1 = NewPosition.x;
-		Vector3 temp_Transform1;
-		temp_Transform1 = transform.position;
-		float temp_float2;
-		temp_Transform1.x = temp_float2 = temp_float1;
-		Vector3 temp_Transform2;
-		transform.position = temp_Transform2 = temp_Transform1;
-		
-		float temp_float3;
-		temp_float3 = NewPosition.z;
-		Vector3 temp_Transform3;
-		temp_Transform3 = transform.position;
-		float temp_float4;
-		temp_Transform3.z = temp_float4 = temp_float3;
-		Vector3 temp_Transform4;
-		transform.position = temp_Transform4 = temp_Transform3;
-		
-		int temp_int1;
-		temp_int1 = 35;
-		Vector3 temp_Transform5;
-		temp_Transform5 = transform.position;
-		float temp_float5;
-		temp_Transform5.y = temp_float5 = temp_int1;
-		Vector3 temp_Transform6;
-		transform.position = temp_Transform6 = temp_Transform5;
+		Vector3 position = transform.position;
+		position.x = NewPosition.x;
+		position.z = NewPosition.z;
+		position.y = 35;
+		transform.position = position;
 		speed = 200;
 	}
 	
@@ -169,14 +148,9 @@ public class JetPlane : MonoBehaviour
 			{
 				JET.SetActive(false);
 				Active = false;
-				int temp_int1;
-				temp_int1 = 0;
-				Vector3 temp_Vector1;
-				temp_Vector1 = JET.transform.localEulerAngles;
-				float temp_float1;
-				temp_Vector1.z = temp_float1 = temp_int1;
-				Vector3 temp_Vector2;
-				JET.transform.localEulerAngles = temp_Vector2 = temp_Vector1;
+				Vector3 localEulerAngles = JET.transform.localEulerAngles;
+				localEulerAngles.z = 0;
+				JET.transform.localEulerAngles = localEulerAngles;
 			}
 			else
 			{
@@ -213,16 +187,11 @@ public class JetPlane : MonoBehaviour
 		else
 		{
 		}
-		float zxxxx;
 		// Lerp on raw Euler angles does not wrap at 360, so an angle read back near 360 swings the
 		// long way round.
-		zxxxx = Mathf.Lerp(JETWinkle.transform.eulerAngles.z, targetAngle, Time.deltaTime * 2);
-		Vector3 temp_Vector1;
-		temp_Vector1 = JETWinkle.transform.eulerAngles;
-		float temp_float1;
-		temp_Vector1.z = temp_float1 = zxxxx;
-		Vector3 temp_Vector2;
-		JETWinkle.transform.eulerAngles = temp_Vector2 = temp_Vector1;
+		Vector3 eulerAngles = JETWinkle.transform.eulerAngles;
+		eulerAngles.z = Mathf.Lerp(JETWinkle.transform.eulerAngles.z, targetAngle, Time.deltaTime * 2);
+		JETWinkle.transform.eulerAngles = eulerAngles;
 	}
 	
 	
@@ -375,16 +344,11 @@ public class JetPlane : MonoBehaviour
 			}
 		}
 		Quaternion qxxx;
-		float yxxx;
 		// Altitude eases toward the waypoint height while forward speed is fixed at 75 units per
 		// second and the speed field is unused.
-		yxxx = Mathf.Lerp(transform.position.y, NewPosition.y, Time.deltaTime * 0.1f);
-		Vector3 temp_Vector1;
-		temp_Vector1 = transform.position;
-		float temp_float1;
-		temp_Vector1.y = temp_float1 = yxxx;
-		Vector3 temp_Vector2;
-		transform.position = temp_Vector2 = temp_Vector1;
+		Vector3 position = transform.position;
+		position.y = Mathf.Lerp(transform.position.y, NewPosition.y, Time.deltaTime * 0.1f);
+		transform.position = position;
 		transform.Translate(Vector3.forward * Time.deltaTime * 75);
 		qxxx = Quaternion.LookRotation(new Vector3(NewPosition.x, NewPosition.y, NewPosition.z) - transform.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation, qxxx, Time.deltaTime * 0.5f);
