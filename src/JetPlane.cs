@@ -98,29 +98,11 @@ public class JetPlane : MonoBehaviour
 									NodeSystem.TechPoint -= 2;
 									NodeSystem.ItemGetString = "发射导弹 -2 科技点";
 								}
-								else
-								{
-								}
 							}
 						}
-						else
-						{
-						}
-					}
-					else
-					{
 					}
 				}
-				else
-				{
-				}
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 	}
 	
@@ -183,9 +165,6 @@ public class JetPlane : MonoBehaviour
 			targetAngle = Random.Range(10, 170);
 			TimerRot = 0;
 			bdr = false;
-		}
-		else
-		{
 		}
 		// Lerp on raw Euler angles does not wrap at 360, so an angle read back near 360 swings the
 		// long way round.
@@ -385,9 +364,6 @@ public class JetPlane : MonoBehaviour
 			(targetNEsItem.gameObject.GetComponent(typeof(DropedItem)) as DropedItem).amount = amount;
 			targetNEsItem.SetActive(true);
 			dropped = true;
-		}
-		else
-		{
 		}
 	}
 	
