@@ -23,9 +23,6 @@ public class ItemCollectBoat : MonoBehaviour
 		{
 			NodeSystem.ColleactorBoatEnabled = false;
 		}
-		else
-		{
-		}
 	}
 	
 	// Update is called once per frame
@@ -36,9 +33,6 @@ public class ItemCollectBoat : MonoBehaviour
 		if (Target != null)
 		{
 			distance = Vector3.Distance(base.transform.position, Target.transform.position);
-		}
-		else
-		{
 		}
 		float distanceShip;
 		// Distance to the main ship drives return, docking and the 600-unit leash below.
@@ -61,9 +55,6 @@ public class ItemCollectBoat : MonoBehaviour
 				}
 			}
 		}
-		else
-		{
-		}
 		if (NodeSystem.ItemToCollect == null)
 		{
 			// Docks once within 8 units of the ship and clears its target.
@@ -83,9 +74,6 @@ public class ItemCollectBoat : MonoBehaviour
 			if (audio.isPlaying == false)
 			{
 				audio.Play();
-			}
-			else
-			{
 			}
 			if (NodeSystem.ItemToCollect != null)
 			{
@@ -119,9 +107,6 @@ public class ItemCollectBoat : MonoBehaviour
 				s = Quaternion.LookRotation(t - base.transform.position);
 				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, s, Time.deltaTime * 2);
 			}
-			else
-			{
-			}
 			if (Target == MainShip)
 			{
 				if (MainShip.transform.position.y < - 7)
@@ -150,9 +135,6 @@ public class ItemCollectBoat : MonoBehaviour
 			if (audio.isPlaying)
 			{
 				audio.Stop();
-			}
-			else
-			{
 			}
 			// While idle the boat is parked 13 units behind the ship on the z axis.
 			transform.position = MainShip.transform.position + new Vector3((float)0, (float)0, (float) - 13);
