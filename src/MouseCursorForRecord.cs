@@ -36,9 +36,6 @@ public class MouseCursorForRecord : MonoBehaviour
 				{
 					Screen.lockCursor = true;
 				}
-				else
-				{
-				}
 				print("Mouse Cursor Locked");
 			}
 			else
@@ -47,14 +44,8 @@ public class MouseCursorForRecord : MonoBehaviour
 				{
 					Screen.lockCursor = false;
 				}
-				else
-				{
-				}
 				print("Mouse Cursor Unlocked");
 			}
-		}
-		else
-		{
 		}
 		// F11 toggles the system cursor independently of the lock.
 		if (Input.GetKeyDown(KeyCode.F11))
@@ -69,18 +60,12 @@ public class MouseCursorForRecord : MonoBehaviour
 				print("Mouse Cursor Off");
 			}
 		}
-		else
-		{
-		}
 		if (Locked)
 		{
 			// GUI y runs top down, so the mouse y is flipped and the texture centred on the
 			// pointer.
 			GUI.DrawTexture(new Rect(Input.mousePosition.x - cursorSizeX / 2, Screen.height - (Input.mousePosition.y) - cursorSizeX / 2
 				, cursorSizeX, cursorSizeX), originalCursor);
-		}
-		else
-		{
 		}
 	}
 	
