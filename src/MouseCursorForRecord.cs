@@ -25,14 +25,13 @@ public class MouseCursorForRecord : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		bool xxxx = true;
 		// F12 toggles a cursor lock that draws a texture cursor for screen recording.
 		if (Input.GetKeyDown(KeyCode.F12))
 		{
 			Locked = ! Locked;
 			if (Locked)
 			{
-				if (Screen.lockCursor != xxxx)
+				if (! Screen.lockCursor)
 				{
 					Screen.lockCursor = true;
 				}
