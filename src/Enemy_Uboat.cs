@@ -37,10 +37,6 @@ public class Enemy_Uboat : MonoBehaviour
 	public float MainShipDepth;
 	public float I;
 	
-	public Enemy_Uboat()
-	{
-	}
-	
 	
 
 	// Use this for initialization
@@ -110,12 +106,9 @@ public class Enemy_Uboat : MonoBehaviour
 			// Clamps the hull to y = -2 so it never surfaces.
 			if (base.transform.position.y > - 2)
 			{
-				int i = - 2;
-				Vector3 temp_Transform1 = base.transform.position;
-				float temp_float1;
-				temp_Transform1.y = temp_float1 = i;
-				Vector3 temp_Transform2;
-				base.transform.position = temp_Transform2 = temp_Transform1;
+				Vector3 position = base.transform.position;
+				position.y = -2;
+				base.transform.position = position;
 			}
 			TorpedoWeaponSystem();
 			if (NodeSystem.SilentMode == false)
@@ -204,13 +197,11 @@ public class Enemy_Uboat : MonoBehaviour
 			{
 				if (MainShip.transform.position.y > vege)
 				{
-					float _v;
-					_v = MainShipDepth - kezdeti;
-					float _x;
-					_x = vege - kezdeti;
+					float depthIntoWindow = MainShipDepth - kezdeti;
+					float windowHeight = vege - kezdeti;
 					// Position of the ship inside the window as 0 to 10; with the numbers above a
 					// ship at -19 gives I = 5, the lock-on value.
-					I = ((_v / _x) * 10);
+					I = depthIntoWindow / windowHeight * 10;
 					if ((I < 10) && (I > 0))
 					{
 						UI = (int)Mathf.Abs(I);
@@ -264,33 +255,20 @@ public class Enemy_Uboat : MonoBehaviour
 									// this boat's depth.
 									if (UI == 5)
 									{
-										bool temp;
-										temp = GUI.Button(new Rect((targetGUIpos.x - (s * 0.5f)), (Screen.height - targetGUIpos.y - (s * 0.5f)), s, s), string.Empty);
-										if (temp)
+										if (GUI.Button(new Rect((targetGUIpos.x - (s * 0.5f)), (Screen.height - targetGUIpos.y - (s * 0.5f)), s, s), string.Empty))
 										{
 											NodeSystem.TorpedoTarget = gameObject;
-										}
-										else
-										{
 										}
 									}
 									else
 									{
-										bool _temp;
-										_temp = GUI.Button(new Rect((targetGUIpos.x - (s * 0.5f)), (Screen.height - targetGUIpos.y - (s * 0.5f)), s, s), string.Empty);
-										if (_temp)
+										if (GUI.Button(new Rect((targetGUIpos.x - (s * 0.5f)), (Screen.height - targetGUIpos.y - (s * 0.5f)), s, s), string.Empty))
 										{
 											ShipController.target_depth = transform.position.y;
 											ShipController.depht_controll_bybutton = true;
 											NodeSystem.ItemGetString = "潜至: " + transform.position.y.ToString("F1") + " 米";
 										}
-										else
-										{
-										}
 									}
-								}
-								else
-								{
 								}
 							}
 							else
@@ -303,38 +281,14 @@ public class Enemy_Uboat : MonoBehaviour
 										NodeSystem.TorpedoTarget = null;
 									}
 								}
-								else
-								{
-								}
 								// The locked boat loses its tag and collider while locked.
 								gameObject.tag = string.Empty;
 								collider.enabled = false;
 							}
 						}
-						else
-						{
-						}
-					}
-					else
-					{
 					}
 				}
-				else
-				{
-				}
-			}
-			else
-			{
 			}
 		}
-		else
-		{
-		}
-	}
-	
-	
-	
-	public virtual void Main()
-	{
 	}
 }
