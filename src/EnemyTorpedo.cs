@@ -49,10 +49,6 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
 
     public int ReactionTimer;
 
-    public EnemyTorpedo()
-    {
-    }
-
     public virtual void Start()
     {
         BatteryCostOfPlasmaCannon = NodeSystem.game_difficulty;
@@ -155,8 +151,8 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
                 exploded = true;
                 ((health)RootShip.GetComponent(typeof(health))).Health = (((health)RootShip.GetComponent(typeof(health))).Health - (MainDamage * 2));
                 if (Explosion != null) {
-                    clone = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.Explosion, transform.position, UnityEngine.Quaternion.identity)));
-                    clone.gameObject.SetActive(true);
+                    clone = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.Explosion, transform.position, UnityEngine.Quaternion.identity);
+                    clone.SetActive(true);
                 }
 
                 UnityEngine.Object.Destroy(this.gameObject);
@@ -255,8 +251,7 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
             return;
         }
 
-        UnityEngine.GameObject[] antiObjects = null;
-        antiObjects = UnityEngine.GameObject.FindGameObjectsWithTag("antitorpedo");
+        UnityEngine.GameObject[] antiObjects = UnityEngine.GameObject.FindGameObjectsWithTag("antitorpedo");
         if (antiObjects.Length > 0) {
             // Only the first object with the tag is considered, even if another is closer.
             this.TargetAntiTorpedo = antiObjects[0];
@@ -279,14 +274,10 @@ public class EnemyTorpedo : UnityEngine.MonoBehaviour
     {
         // With no Explosion assigned this does not destroy the torpedo.
         if (this.Explosion != null) {
-            UnityEngine.GameObject clone = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.Explosion, transform.position, UnityEngine.Quaternion.identity)));
-            clone.gameObject.SetActive(true);
+            UnityEngine.GameObject clone = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.Explosion, transform.position, UnityEngine.Quaternion.identity);
+            clone.SetActive(true);
             UnityEngine.Object.Destroy(this.gameObject);
         }
 
-    }
-
-    public virtual void Main()
-    {
     }
 }
