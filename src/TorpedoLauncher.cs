@@ -13,9 +13,6 @@ public class TorpedoLauncher : UnityEngine.MonoBehaviour
 	public int TorpedoReloadTime;
 	public float ShipDistance;
 	public UnityEngine.GameObject VisualObject;
-	public TorpedoLauncher() 
-	{
-	}
 	public virtual void Start()
 	{
 		setLauncher = false;
@@ -70,20 +67,20 @@ public class TorpedoLauncher : UnityEngine.MonoBehaviour
 			if(TorpedoTimer > TorpedoReloadTime) 
 			{
 				TorpedoTimer = 0;
-				if((UnityEngine.Object)(this.Torpedo) != (UnityEngine.Object)(null)) 
+				if(this.Torpedo != null) 
 				{
 					// In silent mode a launcher fires only within 180 units.
 					if(NodeSystem.SilentMode == false) 
 					{
-						UnityEngine.GameObject spawnTorpedo = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.Torpedo, transform.position + new UnityEngine.Vector3(0, (-10), 0), transform.rotation));
-						spawnTorpedo.gameObject.SetActive(true);
-						((EnemyTorpedo)spawnTorpedo.gameObject.GetComponent(typeof(EnemyTorpedo))).RootShip = gameObject;
+						UnityEngine.GameObject spawnTorpedo = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.Torpedo, transform.position + new UnityEngine.Vector3(0, -10, 0), transform.rotation);
+						spawnTorpedo.SetActive(true);
+						((EnemyTorpedo)spawnTorpedo.GetComponent(typeof(EnemyTorpedo))).RootShip = gameObject;
 					}
 					else if(!(ShipDistance >= 180)) 
 					{
-						UnityEngine.GameObject spawnTorpedo2 = (UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.Torpedo, transform.position + new UnityEngine.Vector3(0, (-10), 0), transform.rotation));
-						spawnTorpedo2.gameObject.SetActive(true);
-						((EnemyTorpedo)spawnTorpedo2.gameObject.GetComponent(typeof(EnemyTorpedo))).RootShip = gameObject;
+						UnityEngine.GameObject spawnTorpedo2 = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.Torpedo, transform.position + new UnityEngine.Vector3(0, -10, 0), transform.rotation);
+						spawnTorpedo2.SetActive(true);
+						((EnemyTorpedo)spawnTorpedo2.GetComponent(typeof(EnemyTorpedo))).RootShip = gameObject;
 					}
 					
 				}
@@ -91,10 +88,6 @@ public class TorpedoLauncher : UnityEngine.MonoBehaviour
 			}
 			
 		}
-		
-	}
-	public virtual void Main()
-	{
 		
 	}
 }
