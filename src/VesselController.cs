@@ -168,7 +168,7 @@ public class VesselController : MonoBehaviour
        CannonBase.transform.LookAt(new Vector3(MainShip.transform.position.x, CannonBase.transform.position.y, MainShip.transform.position.z));
 
 
-       GameObject a ;
+       GameObject bullet;
        // Cannons fire only within 500 units while the player is surfaced above y -2.
        if(ShipDistance < 500 && MainShip.transform.position.y > -2)
        {
@@ -176,8 +176,8 @@ public class VesselController : MonoBehaviour
           if(shoot_timer > shoot_intervall)
           {
              shoot_timer = 0;
-             a = (GameObject)Instantiate(CannonBullet , CannonBase.transform.position , CannonBase.transform.rotation);
-             a.SetActive(true);
+             bullet = (GameObject)Instantiate(CannonBullet , CannonBase.transform.position , CannonBase.transform.rotation);
+             bullet.SetActive(true);
           }
        }
     }
@@ -191,7 +191,7 @@ public class VesselController : MonoBehaviour
           launchDistance = 150 + (EnemyCLASS * 15);
        if(ShipDistance < launchDistance )
        {
-          GameObject a;
+          GameObject torpedo;
           // Torpedoes are aimed only at a submerged player, with a cooldown of 2000 frames minus
           // 70 per class.
           if(MainShip.transform.position.y < -2)
@@ -200,8 +200,8 @@ public class VesselController : MonoBehaviour
              if(shoot_timer2 > 2000 - (EnemyCLASS * 70))
              {
                 shoot_timer2 = 0 ;
-                a = (GameObject)Instantiate(this.Torpedo, transform.position + new Vector3(0,-5,0), transform.rotation);
-                a.SetActive(true);
+                torpedo = (GameObject)Instantiate(this.Torpedo, transform.position + new Vector3(0,-5,0), transform.rotation);
+                torpedo.SetActive(true);
              }
           }
        }
@@ -209,8 +209,8 @@ public class VesselController : MonoBehaviour
 
     public virtual  void TurnToTarget()
     {
-       Quaternion b= Quaternion.LookRotation(new Vector3(NewPosition.x, transform.position.y, NewPosition.z) - transform.position);
-       transform.rotation = Quaternion.Slerp(transform.rotation, b, Time.deltaTime * 0.03f);
+       Quaternion lookRotation = Quaternion.LookRotation(new Vector3(NewPosition.x, transform.position.y, NewPosition.z) - transform.position);
+       transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 0.03f);
     }
 
     public virtual  void ExpectionHandler()
@@ -218,8 +218,7 @@ public class VesselController : MonoBehaviour
        // Forces a living hull back to y 0.
        if(transform.position.y != 0 && ((health)gameObject.GetComponent(typeof(health))).Health > 0)
        {
-          int a = 0;
-          transform.position = new Vector3(transform.position.x, a, transform.position.z);
+          transform.position = new Vector3(transform.position.x, 0, transform.position.z);
 	 
        }
 
@@ -231,14 +230,14 @@ public class VesselController : MonoBehaviour
     public virtual  void CollosionCheck()
     {
        // Both forward feelers probe 45 units. Any hit marks that side blocked.
-       int a=45;
+       int rayLength = 45;
 
-       if(Physics.Raycast(Ray1.transform.position, Ray1.transform.forward, a))
+       if(Physics.Raycast(Ray1.transform.position, Ray1.transform.forward, rayLength))
           R1Clear = false;
        else
           R1Clear = true;
        
-       if(Physics.Raycast(Ray2.transform.position, Ray2.transform.forward, a))
+       if(Physics.Raycast(Ray2.transform.position, Ray2.transform.forward, rayLength))
           R2Clear = false;
        else
           R2Clear = true;
@@ -261,12 +260,11 @@ public class VesselController : MonoBehaviour
          CurrentHealth = ((health)transform.GetComponent(typeof(health))).Health;
          if(CurrentHealth > 0)
          {
-            float b = Screen.width * 0.08f;    //Magic STUFF
-            Vector3 a;
-            a = Camera.main.WorldToScreenPoint(transform.position);
+            float iconSize = Screen.width * 0.08f;    //Magic STUFF
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
             // A z value of 0 or less means the ship is behind the camera. Ships sinking above y 35
             // also get no marker.
-            if(a.z > 0 && transform.position.y < 35)
+            if(screenPos.z > 0 && transform.position.y < 35)
             {
                if(NodeSystem.TorpedoTarget != gameObject)
                {
@@ -276,18 +274,18 @@ public class VesselController : MonoBehaviour
                      // lock a target.
                      if(NodeSystem.AdvencedGameMode == false)
                      {
-                        if(GUI.Button(new Rect(a.x - b*0.5f, Screen.height - a.y - (b*0.5f), b, b), LockAbleGUI))
+                        if(GUI.Button(new Rect(screenPos.x - iconSize*0.5f, Screen.height - screenPos.y - (iconSize*0.5f), iconSize, iconSize), LockAbleGUI))
                            NodeSystem.TorpedoTarget= gameObject;
                      }
                      else
-                        GUI.DrawTexture( new Rect(a.x - b * 0.5f, Screen.height - a.y - (b*0.5f), b,b), LockAbleGUI);
+                        GUI.DrawTexture( new Rect(screenPos.x - iconSize * 0.5f, Screen.height - screenPos.y - (iconSize*0.5f), iconSize,iconSize), LockAbleGUI);
                   }
                   else
-                     GUI.DrawTexture( new Rect(a.x - b * 0.5f, Screen.height - a.y - (b*0.5f), b,b), SignalGUI);
+                     GUI.DrawTexture( new Rect(screenPos.x - iconSize * 0.5f, Screen.height - screenPos.y - (iconSize*0.5f), iconSize,iconSize), SignalGUI);
                }
                else
                {
-                  GUI.DrawTexture( new Rect(a.x - b * 0.5f, Screen.height - a.y - (b*0.5f), b,b), IsLocedGUI);
+                  GUI.DrawTexture( new Rect(screenPos.x - iconSize * 0.5f, Screen.height - screenPos.y - (iconSize*0.5f), iconSize,iconSize), IsLocedGUI);
                   // The lock drops automatically once the locked ship leaves targeting range.
                   if(ShipDistance > NodeSystem.Targeting_Range)
                      NodeSystem.TorpedoTarget = null;
@@ -299,12 +297,12 @@ public class VesselController : MonoBehaviour
     
     public virtual void CheckBoundOverlappin()
     {
-        GameObject []ua = GameObject.FindGameObjectsWithTag("combine");
+        GameObject []combineObjects = GameObject.FindGameObjectsWithTag("combine");
         int i = 0 ;
-        while( i < ua.Length)
+        while( i < combineObjects.Length)
         {
             // The check loop continues after Destroy, and the flag below is still set.
-            if(ua[i].renderer.bounds.Intersects(RenderObject.renderer.bounds))
+            if(combineObjects[i].renderer.bounds.Intersects(RenderObject.renderer.bounds))
             {
                 print("OVERLAP DETECTED SHIP DESTROYED");
                 Destroy(gameObject);
