@@ -23,10 +23,6 @@ public class DropedItem : UnityEngine.MonoBehaviour
 
     public UnityEngine.GUISkin GUIcustomSkin;
 
-    public DropedItem()
-    {
-    }
-
     /// <summary>
     /// Any active magnet is turned off when a new drop appears.
     /// </summary>
@@ -127,21 +123,15 @@ public class DropedItem : UnityEngine.MonoBehaviour
         // Raises a sunken item 0.05 per frame and lowers one above 0.3 by 0.09, keeping it near
         // the surface.
         if (transform.position.y < 0) {
-            float y = (transform.position.y + 0.05f);
-            UnityEngine.Vector3 pos = transform.position;
-            float backing_y;
-            pos.y = (backing_y = y);
-            UnityEngine.Vector3 backing_position;
-            transform.position = (backing_position = pos);
+            UnityEngine.Vector3 position = transform.position;
+            position.y = transform.position.y + 0.05f;
+            transform.position = position;
         }
 
         if (transform.position.y > 0.3f) {
-            float y_1 = (transform.position.y - 0.09f);
-            UnityEngine.Vector3 pos_1 = transform.position;
-            float backing_y_1;
-            pos_1.y = (backing_y_1 = y_1);
-            UnityEngine.Vector3 backing_position_1;
-            transform.position = (backing_position_1 = pos_1);
+            UnityEngine.Vector3 position = transform.position;
+            position.y = transform.position.y - 0.09f;
+            transform.position = position;
         }
 
     }
@@ -176,9 +166,5 @@ public class DropedItem : UnityEngine.MonoBehaviour
         // Clears the selection before the item is destroyed so nothing keeps pointing at it.
         NodeSystem.ItemToCollect = null;
         UnityEngine.Object.Destroy(this.gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }
