@@ -50,13 +50,12 @@ public class health : MonoBehaviour
     /// </summary>
     public virtual  void DropItem(int type,int amount)
     {
-       GameObject a ;
        if(!dropped)
        {
-          a = (GameObject)Instantiate(dropItem, transform.position + new Vector3(UnityEngine.Random.Range(-10,10),transform.position.y + 5,UnityEngine.Random.Range(-10,10)), transform.rotation);
-          ((DropedItem)a.gameObject.GetComponent(typeof(DropedItem))).type = type;
-          ((DropedItem)a.gameObject.GetComponent(typeof(DropedItem))).amount = amount;
-          a.SetActive(true);
+          GameObject item = (GameObject)Instantiate(dropItem, transform.position + new Vector3(UnityEngine.Random.Range(-10,10),transform.position.y + 5,UnityEngine.Random.Range(-10,10)), transform.rotation);
+          ((DropedItem)item.GetComponent(typeof(DropedItem))).type = type;
+          ((DropedItem)item.GetComponent(typeof(DropedItem))).amount = amount;
+          item.SetActive(true);
           dropped = true;
        }
     }
@@ -74,23 +73,22 @@ public class health : MonoBehaviour
              for(int a = 1; a < UnityEngine.Random.Range(2, 2 + NodeSystem.game_difficulty) ;a++)
                 DropItem(UnityEngine.Random.Range(1,5), UnityEngine.Random.Range(1,100));
              
-             int i = 3 + NodeSystem.game_difficulty ;
+             int techPoints = 3 + NodeSystem.game_difficulty ;
              NodeSystem.InfoBox = true;
              NodeSystem.InfoBox_Header = "A heavy class enemy object destroyed!";
-             NodeSystem.InfoBox_Text = "You got +" + i + " techpoint!";
-             NodeSystem.TechPoint += i;
+             NodeSystem.InfoBox_Text = "You got +" + techPoints + " techpoint!";
+             NodeSystem.TechPoint += techPoints;
           }
 
           DropItem(UnityEngine.Random.Range(1,5), UnityEngine.Random.Range(1,100));
           if(NodeSystem.TorpedoTarget == gameObject)
              NodeSystem.TorpedoTarget = null;
 
-          GameObject smo;
           if(SmokeToDiveAfterDie != null)
           {
-             smo = (GameObject)Instantiate(SmokeToDiveAfterDie, transform.position, Quaternion.identity);
-             smo.transform.parent = transform;
-             smo.SetActive(true);
+             GameObject smoke = (GameObject)Instantiate(SmokeToDiveAfterDie, transform.position, Quaternion.identity);
+             smoke.transform.parent = transform;
+             smoke.SetActive(true);
           }
           // Clamping to 0 and setting the flag ensures this death block runs only once.
           Health = 0;
@@ -106,8 +104,8 @@ public class health : MonoBehaviour
           float target  = Mathf.Lerp(transform.eulerAngles.x, 35 , Time.deltaTime * 0.01f); 
           transform.eulerAngles = new Vector3(target, transform.eulerAngles.y, transform.eulerAngles.z);
       
-          float a = transform.position.y - 0.02f;
-          transform.position =new Vector3(transform.position.x, a, transform.position.z);
+          float height = transform.position.y - 0.02f;
+          transform.position =new Vector3(transform.position.x, height, transform.position.z);
           // A sinking hull that is still above 0.1 gets removed without counting a kill.
           if(transform.position.y > 0.1f)
              Destroy(gameObject);
@@ -128,9 +126,7 @@ public class health : MonoBehaviour
     /// </summary>
     public virtual void AddRankPoint(float adding)
     {
-       int a = PlayerPrefs.GetInt("user_kills");
-       int b = a + 1;
-       PlayerPrefs.SetInt("user_kills",b);
+       PlayerPrefs.SetInt("user_kills",PlayerPrefs.GetInt("user_kills") + 1);
     }
     
 }
