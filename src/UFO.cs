@@ -123,8 +123,8 @@ public class UFO : MonoBehaviour
        if(distance < 100)
        {
           // The roaming range grows with difficulty, for example ±6600 at difficulty 1.
-          int a = 6000 + (gameDifficulty * 600);
-          NewPosition = new Vector3(UnityEngine.Random.Range(- a, a), UnityEngine.Random.Range(15, 35), UnityEngine.Random.Range(-a, a));
+          int range = 6000 + (gameDifficulty * 600);
+          NewPosition = new Vector3(UnityEngine.Random.Range(- range, range), UnityEngine.Random.Range(15, 35), UnityEngine.Random.Range(-range, range));
          
           // This condition is never true, because y is drawn from 15 to 35.
           if(NewPosition.y < 10 && NewPosition.y > -10)
@@ -139,15 +139,14 @@ public class UFO : MonoBehaviour
           transform.Translate(Vector3.forward * Time.deltaTime * 1);
 
  
-       Quaternion b= Quaternion.LookRotation(new Vector3(NewPosition.x,NewPosition.y, NewPosition.z) - transform.position);
-       transform.rotation = Quaternion.Slerp(transform.rotation,b , Time.deltaTime * 10);
+       Quaternion lookRotation= Quaternion.LookRotation(new Vector3(NewPosition.x,NewPosition.y, NewPosition.z) - transform.position);
+       transform.rotation = Quaternion.Slerp(transform.rotation,lookRotation , Time.deltaTime * 10);
     }
 
     public virtual  void DropResource()
     {
-       GameObject a;
-       a = (GameObject)Instantiate(DropItem, transform.position + new Vector3(0,10,0), Quaternion.EulerAngles(UnityEngine.Random.Range(0,360),UnityEngine.Random.Range(0,360),UnityEngine.Random.Range(0,360)));
-       a.SetActive(true);
+       GameObject drop = (GameObject)Instantiate(DropItem, transform.position + new Vector3(0,10,0), Quaternion.EulerAngles(UnityEngine.Random.Range(0,360),UnityEngine.Random.Range(0,360),UnityEngine.Random.Range(0,360)));
+       drop.SetActive(true);
     }
 
     public virtual void OnCollisionEnter(Collision @object)
