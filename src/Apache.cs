@@ -127,10 +127,10 @@ public class Apache : MonoBehaviour {
   int TimeOut = 250-(ApacheCLASS*20);//Calculate how quick object can shoot
   if(shootTimer > TimeOut)
   {
-      float shoot2 = 0.05f;
+      float spread = 0.05f;
       // Quaternion.EulerAngles takes radians, so 0.05 gives roughly three degrees of scatter per
       // axis.
-      GameObject clone = (GameObject)Instantiate(ApacheBullet, FirePosition.transform.position, FirePosition.transform.rotation*Quaternion.EulerAngles(Random.Range(-shoot2,shoot2), Random.Range(-shoot2,shoot2),Random.Range(-shoot2,shoot2))); //Shoot with some balance settings
+      GameObject clone = (GameObject)Instantiate(ApacheBullet, FirePosition.transform.position, FirePosition.transform.rotation*Quaternion.EulerAngles(Random.Range(-spread,spread), Random.Range(-spread,spread),Random.Range(-spread,spread))); //Shoot with some balance settings
       clone.SetActive(true);
       audio.PlayOneShot(HeliFire, 0.5F);//Effect of gun is firing
       shootTimer = 0;
@@ -175,10 +175,10 @@ public class Apache : MonoBehaviour {
   public virtual void DropItem(int type, int amount) {
      // The dropped flag limits each helicopter to a single drop.
      if(!dropped) {
-        GameObject recreate2 = (GameObject)Instantiate(dropItem, transform.position, transform.rotation);
-        recreate2.gameObject.GetComponent<DropedItem>().type = type;
-        recreate2.gameObject.GetComponent<DropedItem>().amount = amount;
-        recreate2.SetActive(true);
+        GameObject item = (GameObject)Instantiate(dropItem, transform.position, transform.rotation);
+        item.GetComponent<DropedItem>().type = type;
+        item.GetComponent<DropedItem>().amount = amount;
+        item.SetActive(true);
         dropped = true;
      }
   }
