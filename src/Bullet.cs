@@ -28,7 +28,7 @@ public class Bullet : MonoBehaviour {
  public virtual void OnCollisionEnter(Collision @object) {
        if(@object.gameObject.tag == "airobj")
        {
-             (@object.gameObject.GetComponent<Apache>()).health = (@object.gameObject.GetComponent<Apache>()).health-250;//Remove health from enemy aircraft
+             @object.gameObject.GetComponent<Apache>().health = @object.gameObject.GetComponent<Apache>().health-250;//Remove health from enemy aircraft
        }
        GameObject clone = (GameObject)Instantiate(ExplodeObject, transform.position, Quaternion.identity); //Explode between air or in the sea
        clone.SetActive(true);
