@@ -37,7 +37,7 @@ public class DropedItem : UnityEngine.MonoBehaviour
     public virtual void OnGUI()
     {
         UnityEngine.GUI.skin = this.GUIcustomSkin;
-        float actualSize = (UnityEngine.Screen.width * 0.05f);
+        float actualSize = UnityEngine.Screen.width * 0.05f;
         UnityEngine.Vector3 screenSpace = UnityEngine.Camera.main.WorldToScreenPoint(transform.position);
         if (screenSpace.z <= 0) {
             return;
@@ -54,15 +54,15 @@ public class DropedItem : UnityEngine.MonoBehaviour
                 return;
             }
 
-            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((screenSpace.x - actualSize / 2), (UnityEngine.Screen.height - screenSpace.y - actualSize / 2), actualSize, actualSize), this.GUIIndicator);
+            UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenSpace.x - actualSize / 2, UnityEngine.Screen.height - screenSpace.y - actualSize / 2, actualSize, actualSize), this.GUIIndicator);
         }
         else {
             // The selected item shows a plain texture, so it cannot be picked again until
             // ItemToCollect changes.
             if (NodeSystem.ItemToCollect == this.gameObject) {
-                UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((screenSpace.x - actualSize / 2), (UnityEngine.Screen.height - screenSpace.y - actualSize / 2), actualSize, actualSize), this.GUICollectSelected);
+                UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(screenSpace.x - actualSize / 2, UnityEngine.Screen.height - screenSpace.y - actualSize / 2, actualSize, actualSize), this.GUICollectSelected);
             }
-            else if (UnityEngine.GUI.Button(new UnityEngine.Rect((screenSpace.x - actualSize / 2), (UnityEngine.Screen.height - screenSpace.y - actualSize / 2), actualSize, actualSize), this.GUICollect)) {
+            else if (UnityEngine.GUI.Button(new UnityEngine.Rect(screenSpace.x - actualSize / 2, UnityEngine.Screen.height - screenSpace.y - actualSize / 2, actualSize, actualSize), this.GUICollect)) {
                 NodeSystem.ItemToCollect = this.gameObject;
                 NodeSystem.ColleactorBoatEnabled = true;
             }
@@ -81,15 +81,12 @@ public class DropedItem : UnityEngine.MonoBehaviour
         // The magnet uses the Distance last measured; past 600 units the item stays put.
         if (NodeSystem.Tech_DropItemMagnet && Distance < 600f) {
             collider.enabled = false;
-            UnityEngine.Vector3 targetvec;
-            UnityEngine.Quaternion targetRotation;
             Distance = UnityEngine.Vector3.Distance(this.MainShip.transform.position, transform.position);
             // Moves forward while turning toward the ship, so it curves in instead of homing
             // straight.
-            transform.Translate((UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 30), UnityEngine.Space.Self);
-            targetvec = this.MainShip.transform.position;
-            targetRotation = UnityEngine.Quaternion.LookRotation(new UnityEngine.Vector3(targetvec.x, targetvec.y, targetvec.z) - transform.position);
-            transform.rotation = UnityEngine.Quaternion.Slerp(transform.rotation, targetRotation, (UnityEngine.Time.deltaTime * 4));
+            transform.Translate(UnityEngine.Vector3.forward * UnityEngine.Time.deltaTime * 30, UnityEngine.Space.Self);
+            UnityEngine.Quaternion targetRotation = UnityEngine.Quaternion.LookRotation(this.MainShip.transform.position - transform.position);
+            transform.rotation = UnityEngine.Quaternion.Slerp(transform.rotation, targetRotation, UnityEngine.Time.deltaTime * 4);
             if (Distance < 10) {
                 GiveGoodies();
             }
@@ -98,7 +95,7 @@ public class DropedItem : UnityEngine.MonoBehaviour
 
         // timer counts frames, so the 200 threshold depends on frame rate.
         if (this.active) {
-            timer = (timer + 1);
+            timer = timer + 1;
         }
 
         if (timer > 200) {
@@ -148,8 +145,8 @@ public class DropedItem : UnityEngine.MonoBehaviour
     {
         // Zone 0 makes the second range (0, 0), adding nothing beyond 50..149 and the difficulty
         // bonus.
-        int moneyValue = (((UnityEngine.Random.Range(50, 150) + UnityEngine.Random.Range((NodeSystem.ActualZone * 10), (NodeSystem.ActualZone * 800))) + (NodeSystem.game_difficulty * UnityEngine.Random.Range(10, 300))));
-        NodeSystem.ItemGetString = ("+ " + moneyValue + " $");
+        int moneyValue = UnityEngine.Random.Range(50, 150) + UnityEngine.Random.Range(NodeSystem.ActualZone * 10, NodeSystem.ActualZone * 800) + NodeSystem.game_difficulty * UnityEngine.Random.Range(10, 300);
+        NodeSystem.ItemGetString = "+ " + moneyValue + " $";
         NodeSystem.Cash += moneyValue;
         NodeSystem.TotalMoneyEarned += moneyValue;
         ShipController.moneyEarned = true;
