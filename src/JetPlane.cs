@@ -32,10 +32,6 @@ public class JetPlane : MonoBehaviour
 	public GameObject Explosion;
 	public bool dropped;
 	
-	public JetPlane()
-	{
-	}
-	
 	
 
 	// Use this for initialization
@@ -69,8 +65,7 @@ public class JetPlane : MonoBehaviour
 			{
 				if (NodeSystem.Underwater == false)
 				{
-					float xxxx;
-					xxxx = Screen.width * 0.06f;
+					float iconSize = Screen.width * 0.06f;
 					Vector3 targetGUIpos;
 					targetGUIpos = Camera.main.WorldToScreenPoint(transform.position);
 					if (targetGUIpos.z > 0)
@@ -79,17 +74,15 @@ public class JetPlane : MonoBehaviour
 						{
 							if (NodeSystem.Tech_MissleTarget == gameObject)
 							{
-								GUI.DrawTexture(new Rect(targetGUIpos.x - xxxx / 2, Screen.height - targetGUIpos.y - xxxx / 2, xxxx, xxxx), GUITEXT[1]);
+								GUI.DrawTexture(new Rect(targetGUIpos.x - iconSize / 2, Screen.height - targetGUIpos.y - iconSize / 2, iconSize, iconSize), GUITEXT[1]);
 							}
 							else
 							{
-								GUI.DrawTexture(new Rect(targetGUIpos.x - xxxx / 2, Screen.height - targetGUIpos.y - xxxx / 2, xxxx, xxxx), GUITEXT[0]);
+								GUI.DrawTexture(new Rect(targetGUIpos.x - iconSize / 2, Screen.height - targetGUIpos.y - iconSize / 2, iconSize, iconSize), GUITEXT[0]);
 							}
 							if (NodeSystem.Tech_MissleTarget != gameObject)
 							{
-								bool temp;
-								temp = GUI.Button(new Rect(targetGUIpos.x - xxxx / 2, Screen.height - targetGUIpos.y - xxxx / 2, xxxx, xxxx), string.Empty);
-								if (temp)
+								if (GUI.Button(new Rect(targetGUIpos.x - iconSize / 2, Screen.height - targetGUIpos.y - iconSize / 2, iconSize, iconSize), string.Empty))
 								{
 									ShipController.RocketFireFromJet = true;
 									NodeSystem.Tech_MissleTarget = gameObject;
@@ -140,15 +133,9 @@ public class JetPlane : MonoBehaviour
 				Active = true;
 			}
 		}
-		else
-		{
-		}
 		if (Active)
 		{
 			JETVisual();
-		}
-		else
-		{
 		}
 		MovementInRange();
 	}
@@ -177,7 +164,6 @@ public class JetPlane : MonoBehaviour
 	
 	public virtual void MovementInRange()
 	{
-		bool contto = true;
 		if (NodeSystem.CarrierUnderAtack)
 		{
 			gameDifficulty = 15;
@@ -200,15 +186,9 @@ public class JetPlane : MonoBehaviour
 				}
 			}
 		}
-		else
-		{
-		}
 		if (shipdistance > 50)
 		{
 			bdr = false;
-		}
-		else
-		{
 		}
 		if (AttackMode)
 		{
@@ -216,7 +196,7 @@ public class JetPlane : MonoBehaviour
 			// 250.
 			if (shipdistance < 70 + (gameDifficulty * 12))
 			{
-				if (NodeSystem.CarrierUnderAtack == contto)
+				if (NodeSystem.CarrierUnderAtack)
 				{
 					if (NodeSystem.ActualZone > 0)
 					{
@@ -224,19 +204,12 @@ public class JetPlane : MonoBehaviour
 						// than -10; otherwise only in zones above 3 at a ship shallower than -4.
 						if (ShipBody.transform.position.y > - 10)
 						{
-							GameObject missoloRoot;
-							missoloRoot = Instantiate(missle_Root, missle_Start.transform.position, missle_Start.transform.rotation) as GameObject;
-							missoloRoot.SetActive(true);
+							GameObject missile = Instantiate(missle_Root, missle_Start.transform.position, missle_Start.transform.rotation) as GameObject;
+							missile.SetActive(true);
 							AttackMode = false;
 							NewPosition = new Vector3((float)Random.Range(- range, range), (float)Random.Range(20, 35), (float)Random.Range(- range, range));
 							errortimer = 0;
 						}
-						else
-						{
-						}
-					}
-					else
-					{
 					}
 				}
 				else
@@ -245,19 +218,12 @@ public class JetPlane : MonoBehaviour
 					{
 						if (ShipBody.transform.position.y > - 4)
 						{
-							GameObject _missoloRoot;
-							_missoloRoot = Instantiate(missle_Root, missle_Start.transform.position, missle_Start.transform.rotation) as GameObject;
-							_missoloRoot.SetActive(true);
+							GameObject missile = Instantiate(missle_Root, missle_Start.transform.position, missle_Start.transform.rotation) as GameObject;
+							missile.SetActive(true);
 							AttackMode = false;
 							NewPosition = new Vector3((float)Random.Range(- range, range), (float)Random.Range(20, 35), (float)Random.Range(- range, range));
 							errortimer = 0;
 						}
-						else
-						{
-						}
-					}
-					else
-					{
 					}
 				}
 				// Abandons the attack after about 300 frames inside the fire radius without a
@@ -268,16 +234,7 @@ public class JetPlane : MonoBehaviour
 					NewPosition = new Vector3((float)Random.Range(- range, range), (float)Random.Range(20, 35), (float)Random.Range(- range, range));
 					AttackMode = false;
 				}
-				else
-				{
-				}
 			}
-			else
-			{
-			}
-		}
-		else
-		{
 		}
 		// Moving more than 500 units away re-arms the attack.
 		if (shipdistance > 500)
@@ -287,9 +244,6 @@ public class JetPlane : MonoBehaviour
 				AttackMode = true;
 				errortimer = 0;
 			}
-		}
-		else
-		{
 		}
 		// On reaching a waypoint it picks one new point, near the ship during a carrier attack,
 		// otherwise anywhere in range; newposisdone stops a re-pick every frame while inside 70
@@ -308,9 +262,6 @@ public class JetPlane : MonoBehaviour
 				}
 				newposisdone = true;
 			}
-			else
-			{
-			}
 		}
 		else
 		{
@@ -318,25 +269,21 @@ public class JetPlane : MonoBehaviour
 			{
 				newposisdone = false;
 			}
-			else
-			{
-			}
 		}
-		Quaternion qxxx;
 		// Altitude eases toward the waypoint height while forward speed is fixed at 75 units per
 		// second and the speed field is unused.
 		Vector3 position = transform.position;
 		position.y = Mathf.Lerp(transform.position.y, NewPosition.y, Time.deltaTime * 0.1f);
 		transform.position = position;
 		transform.Translate(Vector3.forward * Time.deltaTime * 75);
-		qxxx = Quaternion.LookRotation(new Vector3(NewPosition.x, NewPosition.y, NewPosition.z) - transform.position);
-		transform.rotation = Quaternion.Slerp(transform.rotation, qxxx, Time.deltaTime * 0.5f);
+		Quaternion lookRotation = Quaternion.LookRotation(new Vector3(NewPosition.x, NewPosition.y, NewPosition.z) - transform.position);
+		transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * 0.5f);
 	}
 	
 	
-	public virtual void OnCollisionEnter(Collision F)
+	public virtual void OnCollisionEnter(Collision collision)
 	{
-		if (F.gameObject.tag == "airbullet")
+		if (collision.gameObject.tag == "airbullet")
 		{
 			// Item type 1 to 4 and amount 1 to 99, since the int upper bound is excluded.
 			DropItem(Random.Range(1, 5), Random.Range(1, 100));
@@ -358,18 +305,11 @@ public class JetPlane : MonoBehaviour
 		// Guards against dropping twice if several hits arrive before destruction.
 		if (dropped == false)
 		{
-			GameObject targetNEsItem;
-			targetNEsItem = Instantiate(DropItemOBJ, transform.position, transform.rotation) as GameObject;
-			(targetNEsItem.gameObject.GetComponent(typeof(DropedItem)) as DropedItem).type = type;
-			(targetNEsItem.gameObject.GetComponent(typeof(DropedItem)) as DropedItem).amount = amount;
-			targetNEsItem.SetActive(true);
+			GameObject item = Instantiate(DropItemOBJ, transform.position, transform.rotation) as GameObject;
+			(item.GetComponent(typeof(DropedItem)) as DropedItem).type = type;
+			(item.GetComponent(typeof(DropedItem)) as DropedItem).amount = amount;
+			item.SetActive(true);
 			dropped = true;
 		}
-	}
-	
-	
-	
-	public virtual void Main()
-	{
 	}
 }
