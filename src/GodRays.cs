@@ -14,10 +14,6 @@ public class GodRays : MonoBehaviour
 	public float multiply;
 	public float add_;
 	
-	public GodRays()
-	{
-	}
-	
 	
 
 	// Use this for initialization
@@ -59,11 +55,5 @@ public class GodRays : MonoBehaviour
 			frame = (int)Mathf.Abs(timer);
 			GodRayMaterial.mainTexture = GodRaySeqeunce[frame];
 		}
-	}
-	
-	
-	
-	public virtual void Main()
-	{
 	}
 }

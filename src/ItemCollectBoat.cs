@@ -9,10 +9,6 @@ public class ItemCollectBoat : MonoBehaviour
 	public GameObject BoatVisual;
 	public int speed;
 	
-	public ItemCollectBoat()
-	{
-	}
-	
 	
 
 	// Use this for initialization
@@ -28,8 +24,7 @@ public class ItemCollectBoat : MonoBehaviour
 	// Update is called once per frame
 	public virtual void Update ()
 	{
-		bool xxxtrue = true;
-		float xxxhere = 0.4f;
+		float waitSpeed = 0.4f;
 		if (Target != null)
 		{
 			distance = Vector3.Distance(base.transform.position, Target.transform.position);
@@ -37,7 +32,7 @@ public class ItemCollectBoat : MonoBehaviour
 		float distanceShip;
 		// Distance to the main ship drives return, docking and the 600-unit leash below.
 		distanceShip = Vector3.Distance(base.transform.position, MainShip.transform.position);
-		if (NodeSystem.ColleactorBoatEnabled == xxxtrue)
+		if (NodeSystem.ColleactorBoatEnabled)
 		{
 			if (NodeSystem.ItemToCollect != null)
 			{
@@ -45,7 +40,7 @@ public class ItemCollectBoat : MonoBehaviour
 			}
 			else
 			{
-				if (NodeSystem.ColleactorBoatEnabled == xxxtrue)
+				if (NodeSystem.ColleactorBoatEnabled)
 				{
 					if (NodeSystem.ItemToCollect == null)
 					{
@@ -94,18 +89,10 @@ public class ItemCollectBoat : MonoBehaviour
 			}
 			if (Target != null)
 			{
-				Vector3 t;
-				float tempFloatX;
-				tempFloatX = Target.transform.position.x;
-				float tempFloatY;
-				tempFloatY = 0;
-				float tempFloatZ;
-				tempFloatZ = Target.transform.position.z;
 				// Aims at the target projected onto sea level, so the boat stays on the surface.
-				t = new Vector3(tempFloatX, tempFloatY, tempFloatZ);
-				Quaternion s;
-				s = Quaternion.LookRotation(t - base.transform.position);
-				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, s, Time.deltaTime * 2);
+				Vector3 seaLevelTarget = new Vector3(Target.transform.position.x, 0, Target.transform.position.z);
+				Quaternion lookRotation = Quaternion.LookRotation(seaLevelTarget - base.transform.position);
+				base.transform.rotation = Quaternion.Slerp(base.transform.rotation, lookRotation, Time.deltaTime * 2);
 			}
 			if (Target == MainShip)
 			{
@@ -113,7 +100,7 @@ public class ItemCollectBoat : MonoBehaviour
 				{
 					// The cast truncates 0.4 to 0, so the boat stops while the main ship is deeper
 					// than -7.
-					speed = (int)xxxhere;
+					speed = (int)waitSpeed;
 				}
 				else
 				{
@@ -137,15 +124,9 @@ public class ItemCollectBoat : MonoBehaviour
 				audio.Stop();
 			}
 			// While idle the boat is parked 13 units behind the ship on the z axis.
-			transform.position = MainShip.transform.position + new Vector3((float)0, (float)0, (float) - 13);
+			transform.position = MainShip.transform.position + new Vector3(0, 0, -13);
 			collider.enabled = false;
 			NodeSystem.ColleactorBoatEnabled = false;
 		}
-	}
-	
-	
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -5,10 +5,6 @@ public class MeshParticleFixTo : MonoBehaviour
 {
 	public GameObject fixto;
 	
-	public MeshParticleFixTo()
-	{
-	}
-	
 	// Use this for initialization
 	public virtual void Start ()
 	{
@@ -24,11 +20,5 @@ public class MeshParticleFixTo : MonoBehaviour
 		position.x = fixto.transform.position.x;
 		position.z = fixto.transform.position.z;
 		transform.position = position;
-	}
-	
-	
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -67,10 +67,4 @@ public class MouseCursorForRecord : MonoBehaviour
 				, cursorSizeX, cursorSizeX), originalCursor);
 		}
 	}
-	
-	
-	
-	public virtual void Main()
-	{
-	}
 }
